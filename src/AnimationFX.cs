@@ -5,7 +5,7 @@ public class AnimationFX : MonoBehaviour {
     public void Play(soundKinds kind) {
         switch(kind)
         {
-            case soundKinds.Explosion:Explode.Play();
+            case soundKinds.Explode:Explode.Play();
                break;
         }
     }

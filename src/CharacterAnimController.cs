@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// In a gun fight, Standing sets the animator's standing flag and CoverDown clears it.
 /// </summary>
-public enum GunFightMode {CoverDown, Standing}
+public enum GunFightMode {CoverDown, Standing, HasAWAllRange}
 public enum BeatingPart {Guard, RightHand, LeftHand}
 public enum MovingDirection {Left, Right, Zero, Up, Down }
 /// <summary>
@@ -25,7 +25,7 @@ public enum MousePose{Not_Clicked,Up_damage,Up_Block,Down_damage, Down_Block}
 public enum FighterState{Guard, ToBeatUp, ToBeatDown, ToJoking}
 
 public enum Direction{Up,Down}
-public enum GameMode{LootiWarLastLevel, LootiWarReplay,Endless,DetectiveLastLevel,  DetectiveReplay,}
+public enum GameMode{LootiWarLastLevel, LootiWarReplay,Endless,DetectiveLastLevel,  DetectiveReplay, Default}
 public enum ExploreDirection{Center,Right,Left}
 public enum GameKind{LootiWar, Polici}
 

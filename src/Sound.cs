@@ -98,31 +98,3 @@ public class Sound : MonoBehaviour
         }
     }
 }
-public enum SoundsKinds
-{
-    EnemyDie = 1,
-    Block = 2,
-    Beat = 3,
-    Reborn = 4,
-    Click = 5,
-    Counter = 6,
-    Hero_01 = 7,
-    Hero_02 = 8,
-    Hero_03 = 9,
-    Enemy = 10,
-    Stairs = 11,
-    SlideDown = 12,
-    Grenade = 13,
-    gold = 14,
-    Clapper = 15,
-    Slap = 16,
-    Action = 17,
-    Cut = 18,
-    WinMusic = 19,
-    wrapped = 20,    
-    Zaye = 21,
-    Pekhe = 22,
-    Arbade = 23,
-    Scream = 24,
-    Evidence = 25,
-}

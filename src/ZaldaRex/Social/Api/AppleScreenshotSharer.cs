@@ -20,6 +20,9 @@ namespace ZaldaRex.Social.Api
             return _singleton;
         }
 
-        public void ShareImage(string text, Texture2D image) { }
+        public void ShareImage(string text, Texture2D image)
+        {
+            _Share(text, System.Convert.ToBase64String(image.EncodeToPNG()));
+        }
     }
 }

@@ -1,0 +1,142 @@
+/*
+ * The play commands: what a player's taps, keys and the engine's own events would do, typed one a
+ * line. Run returns what a command shows besides the game's log (screen, prefs, a call's result).
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Player {
+    /// <summary>
+    /// A fresh player with the game's scenes, booted into scene 0.
+    /// </summary>
+    public static void Boot() {
+        Scenes.Register();
+        Host.Reset();
+        Host.Load(0);
+    }
+
+    static float Number(string s) {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    public static List<string> Run(string line) {
+        List<string> shown = new List<string>();
+        string[] words = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+            return shown;
+        switch (words[0]) {
+            case "call":
+                object result = Call(words[1], words.Length > 2 ? words[2] : null);
+                if (result != null)
+                    shown.Add("= " + result);
+                break;
+            case "wait":
+                Host.Wait(Number(words[1]));
+                break;
+            case "mouse":
+                string[] xy = words[1].Split(' ').Concat(words.Skip(2)).ToArray();
+                Host.SetMouse(Number(xy[0]), Number(xy[1]));
+                break;
+            case "press":
+                Host.Press();
+                break;
+            case "release":
+                Host.Release();
+                break;
+            case "key":
+                Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                Host.Step();
+                break;
+            case "click":
+                Host.Click(Host.Find(words[1]));
+                break;
+            case "touch":
+                Host.Touch(Host.Find(words[1]), Host.Find(words[2]));
+                break;
+            case "hit":
+                Host.Hit(Host.Find(words[1]), Host.Find(words[2]));
+                break;
+            case "state":
+                Host.PlayState(Host.Find(words[1]), words[2]);
+                break;
+            case "platform":
+                Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), words[1], true);
+                break;
+            case "editor":
+                Application.isEditor = words[1] == "on";
+                break;
+            case "pause":
+                Host.ApplicationPause(words[1] == "on");
+                break;
+            case "screen":
+                shown.AddRange(Host.Screen());
+                break;
+            case "prefs":
+                shown.AddRange(PlayerPrefs.All.OrderBy(p => p.Key).Select(p => p.Key + " = " + p.Value));
+                break;
+            default:
+                throw new ArgumentException("unknown command " + words[0]);
+        }
+        return shown;
+    }
+
+    /// <summary>
+    /// What a UI button or event trigger does: "Type.Method" calls the public method on the first
+    /// active component of that type, "Object/Type.Method" on that object's component; a static
+    /// method needs no component. The argument is converted to the parameter's type.
+    /// </summary>
+    public static object Call(string target, string arg) {
+        string objectName = null;
+        int slash = target.IndexOf('/');
+        if (slash >= 0) {
+            objectName = target.Substring(0, slash);
+            target = target.Substring(slash + 1);
+        }
+        int dot = target.LastIndexOf('.');
+        Type type = FindType(target.Substring(0, dot));
+        string methodName = target.Substring(dot + 1);
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+            .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
+        if (method == null)
+            throw new ArgumentException("no public method " + target + (arg == null ? "()" : "(arg)"));
+        object instance = null;
+        if (!method.IsStatic) {
+            GameObject holder = objectName == null ? null : Host.Find(objectName);
+            instance = holder != null ? holder.GetComponent(type) : FirstActive(type);
+            if (instance == null)
+                throw new ArgumentException("no active " + type.Name);
+        }
+        object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+        return method.Invoke(instance, args);
+    }
+
+    static object FirstActive(Type type) {
+        foreach (GameObject go in Host.ActiveObjects())
+            if (go.GetComponent(type) is Behaviour b && b.enabled)
+                return b;
+        return null;
+    }
+
+    static Type FindType(string name) {
+        foreach (Assembly a in new[] { typeof(Fighter).Assembly, typeof(GameObject).Assembly }) {
+            Type t = a.GetTypes().FirstOrDefault(x => x.Name == name || x.FullName == name);
+            if (t != null)
+                return t;
+        }
+        throw new ArgumentException("no type " + name);
+    }
+
+    static object Convert(string arg, Type type) {
+        if (type == typeof(string))
+            return arg;
+        if (type.IsEnum)
+            return Enum.Parse(type, arg, true);
+        if (type == typeof(bool))
+            return arg == "true" || arg == "on" || arg == "1";
+        return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+    }
+}
