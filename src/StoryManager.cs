@@ -217,13 +217,12 @@ public class StoryManager : MonoBehaviour
         RandomAnswerPose(false);
 
         myLevel = PlayerPrefs.GetInt("level");
+        sequence = myLevel;
 
         if (story[sequence].storyTellingKind == StoryTellingKind.NoStory)
         {
             LoadLevel();
         }
-
-        sequence = myLevel;
 
         fader.SetTrigger("show");
         plane = 0;

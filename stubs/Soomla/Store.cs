@@ -81,11 +81,12 @@ namespace Soomla.Store {
 
         /// <summary>
         /// Registers the assets' currencies and packs; a new start of the in-memory store holds no
-        /// balances yet.
+        /// balances and no listeners yet.
         /// </summary>
         public static void Initialize(IStoreAssets assets) {
             items.Clear();
             StoreInventory.balances.Clear();
+            StoreEvents.OnItemPurchased = delegate { };
             foreach (VirtualCurrency c in assets.GetCurrencies())
                 items[c.ItemId] = c;
             foreach (VirtualCurrencyPack p in assets.GetCurrencyPacks())
