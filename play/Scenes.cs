@@ -175,6 +175,8 @@ public static class Scenes {
 
     static void Map() {
         MapManager map = Make<MapManager>("MapManager");
+        map.maxPose = 800;
+        map.minPose = -3200;
         map.mainPanel = Obj("MainPanel");
         map.mapsPanel = Obj("MapsPanel");
         map.mapsPoliciPanel = Obj("MapsPoliciPanel");
