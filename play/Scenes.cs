@@ -85,6 +85,7 @@ public static class Scenes {
         Fighter fighter = root.AddComponent<Fighter>();
         fighter.exploreSetting.wallDetector = root.AddComponent<BoxCollider>();
         GameManager gameManager = Make<GameManager>("GameManager");
+        gameManager.gameMode = GameMode.Default;
         fighter.gameManager = gameManager;
         gameManager.fighter = fighter;
 
