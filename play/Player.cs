@@ -19,6 +19,10 @@ public static class Player {
         Host.Load(0);
     }
 
+    static string Capitalized(string s) {
+        return char.ToUpper(s[0]) + s.Substring(1);
+    }
+
     static float Number(string s) {
         return float.Parse(s, CultureInfo.InvariantCulture);
     }
@@ -55,7 +59,8 @@ public static class Player {
                 Host.Click(Host.Find(words[1]));
                 break;
             case "touch":
-                Host.Touch(Host.Find(words[1]), Host.Find(words[2]));
+                string[] touched = words[2].Split(' ');
+                Host.Touch(Host.Find(words[1]), Host.Find(touched[0]), touched.Length > 1 ? Capitalized(touched[1]) : "Enter");
                 break;
             case "hit":
                 Host.Hit(Host.Find(words[1]), Host.Find(words[2]));

@@ -328,7 +328,7 @@ public static class Scenes {
     static GameObject Stage(int level, Rigidbody enemyBullet) {
         GameObject stage = Obj("Stage" + level);
         Ground("Ground", stage, 50, 0, 200);
-        Ground("UpperGround", stage, 66, 10, 12);
+        Ground("UpperGround", stage, 51, 10, 12);
         Obj("Details", stage, "Details", 5);
         for (int i = 1; i <= 3; i++)
             Make<InGameItems>("Evidence" + i, stage, -50).gameObject.tag = "Evidence";
@@ -341,25 +341,25 @@ public static class Scenes {
         Obj("KeySpot1", stage, "KeySpot", 24);
         Obj("KeySpot2", stage, "KeySpot", 26);
 
-        SetPieceTtrigger setPiece = Make<SetPieceTtrigger>("SetPiece", stage, 32);
-        setPiece.gameObject.tag = "SetPiece";
-        setPiece.enemyMembers = new[] { Gunman("EnemyA", setPiece.gameObject, 5, enemyBullet), Gunman("EnemyB", setPiece.gameObject, 10, enemyBullet) };
-
-        StairSelector stairs = Make<StairSelector>("Stairs", stage, 55);
+        StairSelector stairs = Make<StairSelector>("Stairs", stage, 35);
         stairs.gameObject.tag = "Stairs";
-        Elevator elevator = Make<Elevator>("Elevator", stage, 60);
+        Elevator elevator = Make<Elevator>("Elevator", stage, 45);
         elevator.gameObject.tag = "Elevator";
         elevator.up = Obj("ElevatorTop", elevator.gameObject, null, 0, 10).transform;
 
-        FightSpot("FightSpot", stage, 80);
+        SetPieceTtrigger setPiece = Make<SetPieceTtrigger>("SetPiece", stage, 75);
+        setPiece.gameObject.tag = "SetPiece";
+        setPiece.enemyMembers = new[] { Gunman("EnemyA", setPiece.gameObject, 5, enemyBullet), Gunman("EnemyB", setPiece.gameObject, 10, enemyBullet) };
+
+        FightSpot("FightSpot", stage, 95);
         FightSpot("FightSpotBehind", stage, -10);
 
-        Obj("Wall", stage, "Wall", 95).AddComponent<BoxCollider>();
-        GameObject door = Obj("Door", stage, "Wall", 100);
+        Obj("Wall", stage, "Wall", 100).AddComponent<BoxCollider>();
+        GameObject door = Obj("Door", stage, "Wall", 105);
         door.AddComponent<BoxCollider>();
         door.AddComponent<SpriteRenderer>();
         door.AddComponent<Door>();
-        Obj("End", stage, "End", 110);
+        Obj("End", stage, "End", 115);
         return stage;
     }
 
