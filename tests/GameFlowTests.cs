@@ -14,14 +14,7 @@ public class GameFlowTests {
     static Fighter FromMenu(params (string key, object value)[] prefs) {
         Scene.Boot();
         Scene.Run("wait 1.6");
-        foreach (var (key, value) in prefs) {
-            if (value is int)
-                PlayerPrefs.SetInt(key, (int)value);
-            else if (value is float)
-                PlayerPrefs.SetFloat(key, (float)value);
-            else
-                PlayerPrefs.SetString(key, (string)value);
-        }
+        Scene.SetPrefs(prefs);
         Scene.Run("editor on", "key G", "wait 0.1", "editor off", "call Fighter.StartGame", "wait 2.6");
         return Scene.Get<Fighter>();
     }

@@ -8,11 +8,10 @@ using UnityEngine.UI;
 using Xunit;
 
 public class OtherScreensTests {
-    static UpgradeManager Shop(params (string key, int value)[] prefs) {
+    static UpgradeManager Shop(params (string, object)[] prefs) {
         Scene.Boot();
         Scene.Run("wait 1.6");
-        foreach (var (key, value) in prefs)
-            PlayerPrefs.SetInt(key, value);
+        Scene.SetPrefs(prefs);
         Scene.Get<InAppPurchace>().GiveItem("coin", 120);
         Scene.Run("editor on", "key U", "wait 0.05");
         return Scene.Get<UpgradeManager>();

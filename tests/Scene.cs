@@ -17,6 +17,12 @@ public static class Scene {
     public static void Load(string name, params (string key, object value)[] prefs) {
         Scenes.Register();
         Host.Reset();
+        SetPrefs(prefs);
+        Host.Load(Host.SceneIndex(name));
+        Host.Step();
+    }
+
+    public static void SetPrefs(params (string key, object value)[] prefs) {
         foreach (var (key, value) in prefs) {
             if (value is int)
                 PlayerPrefs.SetInt(key, (int)value);
@@ -25,8 +31,6 @@ public static class Scene {
             else
                 PlayerPrefs.SetString(key, (string)value);
         }
-        Host.Load(Host.SceneIndex(name));
-        Host.Step();
     }
 
     public static List<string> Run(params string[] commands) {
