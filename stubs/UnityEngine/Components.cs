@@ -17,7 +17,6 @@ namespace UnityEngine {
         internal string stateTag;
 
         public bool IsTag(string tag) { return stateTag != null && stateTag == tag; }
-        public bool IsName(string name) { return stateName != null && stateName == name; }
     }
 
     public class Animator : Behaviour {
@@ -41,7 +40,6 @@ namespace UnityEngine {
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
         public void ResetTrigger(string name) { parameters[name] = false; }
 
@@ -58,11 +56,10 @@ namespace UnityEngine {
             return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0;
         }
 
-        public bool stopped { get; private set; }
-
-        public void Stop() {
-            stopped = true;
-        }
+        /// <summary>
+        /// Nothing plays here, so there is nothing to stop.
+        /// </summary>
+        public void Stop() { }
 
         /// <summary>
         /// Host side: a state of the controller, with its tag and StateMachineBehaviours.
@@ -85,7 +82,6 @@ namespace UnityEngine {
                 foreach (StateMachineBehaviour b in old.behaviours)
                     b.OnStateExit(this, Info(old), old.layer);
             current[next.layer] = next;
-            stopped = false;
             foreach (StateMachineBehaviour b in next.behaviours)
                 b.OnStateEnter(this, Info(next), next.layer);
         }
@@ -162,7 +158,6 @@ namespace UnityEngine {
     public class Collision {
         public GameObject gameObject { get; private set; }
         public Transform transform { get { return gameObject.transform; } }
-        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
 
         public Collision(GameObject other) {
             gameObject = other;

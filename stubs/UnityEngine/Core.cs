@@ -143,18 +143,6 @@ namespace UnityEngine {
             return null;
         }
 
-        public T GetComponentInChildren<T>() {
-            T own = GetComponent<T>();
-            if (own != null)
-                return own;
-            foreach (Transform child in transform.children) {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null)
-                    return found;
-            }
-            return default(T);
-        }
-
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -236,7 +224,7 @@ namespace UnityEngine {
         internal virtual void OnCloned() { }
     }
 
-    public class Transform : Component, IEnumerable {
+    public class Transform : Component {
         internal List<Transform> children = new List<Transform>();
         Transform parentTransform;
         public Vector3 localPosition;
@@ -263,9 +251,6 @@ namespace UnityEngine {
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 lossyScale {
             get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
@@ -284,11 +269,6 @@ namespace UnityEngine {
         public Vector3 eulerAngles {
             get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -318,13 +298,6 @@ namespace UnityEngine {
                 rotation = Quaternion.LookRotation(dir);
         }
 
-        public Transform Find(string childName) {
-            foreach (Transform child in children)
-                if (child.name == childName)
-                    return child;
-            return null;
-        }
-
         internal Transform BecomeRect() {
             RectTransform rect = new RectTransform();
             rect.gameObject = gameObject;
@@ -351,7 +324,6 @@ namespace UnityEngine {
         public Vector2 anchoredPosition;
         public Vector2 anchorMin;
         public Vector2 anchorMax;
-        public Vector2 sizeDelta;
     }
 
     public class Behaviour : Component {
@@ -384,10 +356,6 @@ namespace UnityEngine {
 
         public void CancelInvoke(string methodName) {
             Host.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName) {
-            return Host.IsInvoking(this, methodName);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) {

@@ -244,10 +244,6 @@ namespace UnityEngine {
             invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method) {
-            return invocations.Any(i => i.owner == (object)owner && i.method == method);
-        }
-
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body) {
             Resume(new Routine { owner = owner, body = body });
             return new Coroutine();

@@ -26,9 +26,9 @@ namespace UnityEngine.UI {
 }
 
 namespace UnityEngine.SceneManagement {
+    /// <summary>
+    /// The scripts name this namespace and call nothing in it.
+    /// </summary>
     public static class SceneManager {
-        public static void LoadScene(string sceneName) {
-            Application.LoadLevel(sceneName);
-        }
     }
 }
