@@ -247,10 +247,7 @@ namespace UnityEngine {
 
     // ---- plain holders ----
 
-    public class AudioClip : Object { }
-
     public class AudioSource : Behaviour {
-        public AudioClip clip;
         public float pitch = 1;
         public bool isPlaying { get; private set; }
         public int timesPlayed { get; private set; }

@@ -55,7 +55,6 @@ namespace UnityEngine {
         public static Action<string> Output;
         public static bool Quitted { get; internal set; }
         public static string LoadedScene { get; private set; }
-        public static bool Building { get { return built != null; } }
 
         /// <summary>
         /// The scene's pointer event triggers, as a full-screen EventTrigger would call them.

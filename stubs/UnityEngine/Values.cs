@@ -197,7 +197,6 @@ namespace UnityEngine {
                 max = Math.Max(max, v);
             return max;
         }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Abs(float f) { return Math.Abs(f); }
