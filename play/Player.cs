@@ -34,7 +34,7 @@ public static class Player {
             return shown;
         switch (words[0]) {
             case "call":
-                object result = Call(words[1], words.Length > 2 ? words[2] : null);
+                object result = Call(words[1], words.Length > 2 ? words[2].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0]);
                 if (result != null)
                     shown.Add("= " + result);
                 break;
@@ -92,9 +92,10 @@ public static class Player {
     /// <summary>
     /// What a UI button or event trigger does: "Type.Method" calls the public method on the first
     /// active component of that type, "Object/Type.Method" on that object's component; a static
-    /// method needs no component. The argument is converted to the parameter's type.
+    /// method needs no component. Each argument is converted to its parameter's type; a method of
+    /// one string parameter takes all the words as one.
     /// </summary>
-    public static object Call(string target, string arg) {
+    public static object Call(string target, string[] args) {
         string objectName = null;
         int slash = target.IndexOf('/');
         if (slash >= 0) {
@@ -104,10 +105,13 @@ public static class Player {
         int dot = target.LastIndexOf('.');
         Type type = FindType(target.Substring(0, dot));
         string methodName = target.Substring(dot + 1);
-        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-            .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
+        MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+        MethodInfo method = methods.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length)
+            ?? methods.FirstOrDefault(m => m.Name == methodName && args.Length > 1 && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string));
         if (method == null)
-            throw new ArgumentException("no public method " + target + (arg == null ? "()" : "(arg)"));
+            throw new ArgumentException("no public method " + target + " of " + args.Length + " arguments");
+        if (method.GetParameters().Length != args.Length)
+            args = new[] { string.Join(" ", args) };
         object instance = null;
         if (!method.IsStatic) {
             GameObject holder = objectName == null ? null : Host.Find(objectName);
@@ -115,8 +119,9 @@ public static class Player {
             if (instance == null)
                 throw new ArgumentException("no active " + type.Name);
         }
-        object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
-        return method.Invoke(instance, args);
+        ParameterInfo[] parameters = method.GetParameters();
+        object[] values = args.Select((arg, i) => Convert(arg, parameters[i].ParameterType)).ToArray();
+        return method.Invoke(instance, BindingFlags.DoNotWrapExceptions, null, values, null);
     }
 
     static object FirstActive(Type type) {

@@ -38,6 +38,15 @@ public static class Scenes {
         return go;
     }
 
+    /// <summary>
+    /// An object the scene holds hidden until a script shows it on an event.
+    /// </summary>
+    static GameObject Hidden(string name, GameObject parent) {
+        GameObject go = Obj(name, parent);
+        go.SetActive(false);
+        return go;
+    }
+
     static T Make<T>(string name, GameObject parent = null, float x = 0, float y = 0) where T : Component, new() {
         return Obj(name, parent, null, x, y).AddComponent<T>();
     }
@@ -50,6 +59,7 @@ public static class Scenes {
         store.AddComponent<InAppPurchace>();
         store.SetActive(false);
         ads.Soomla = store;
+        Make<AudioSource>("MenuMusic").gameObject.AddComponent<DoNotDestroy>();
     }
 
     // ---- 1 MainMenu ----
@@ -152,7 +162,21 @@ public static class Scenes {
         soundGun.clips = new AudioSource[3];
         for (int i = 0; i < soundGun.clips.Length; i++)
             soundGun.clips[i] = Make<AudioSource>("GunClip" + i, soundGun.gameObject);
-        Make<Share>("Share");
+        Share share = Make<Share>("Share");
+        share.shareAssets = Hidden("shareAssets", share.gameObject);
+        gameManager.critics_Object_specialNefleh = Hidden("critics_Object_specialNefleh", gameManager.gameObject);
+        gameManager.critics_Object_fullLife = Hidden("critics_Object_fullLife", gameManager.gameObject);
+        gameManager.detectiveUi = Hidden("detectiveUi", gameManager.gameObject);
+        gameManager.DetectiveStars = new GameObject[3];
+        for (int i = 0; i < gameManager.DetectiveStars.Length; i++)
+            gameManager.DetectiveStars[i] = Hidden("DetectiveStars" + i, gameManager.gameObject);
+        fighter.attachments.clapper = new[] { Obj("clapper[0]", root), Hidden("clapper[1]", root) };
+        fighter.attachments.ResumeText = Hidden("ResumeText", root).AddComponent<UnityEngine.UI.Text>();
+        fighter.attachments.ShareGameOver = Hidden("ShareGameOver", root);
+        fighter.attachments.YouHaveFilm = Hidden("YouHaveFilm", root);
+        fighter.attachments.YouDontHaveFilm = Hidden("YouDontHaveFilm", root);
+        fighter.attachments.FreeCoinsIcon = Hidden("FreeCoinsIcon", root);
+        fighter.ButtonPayFilm = Hidden("ButtonPayFilm", root);
         Make<FrameRate>("FrameRate");
         Make<AnimationFX>("AnimationFX");
 
@@ -202,8 +226,8 @@ public static class Scenes {
     // ---- 5 Story ----
 
     /// <summary>
-    /// Placeholder stories, one a level: the telling kinds and quest kinds in turn, two planes of
-    /// four answers each.
+    /// Placeholder stories, one a level: the telling kinds and the quests a fight wins in turn, two
+    /// planes of four answers each.
     /// </summary>
     public static List<Story> Stories() {
         StoryTellingKind[] tellings = {
@@ -215,7 +239,7 @@ public static class Scenes {
             Story story = new Story {
                 finalWord = "End of story " + i,
                 storyTellingKind = tellings[i % tellings.Length],
-                gameQuest1 = (QuestKind)((i + 1) % 7),
+                gameQuest1 = (QuestKind)(1 + i % 5),
                 gameQuest1_Count = 1 + i % 3,
                 gameQuest2 = QuestKind.Kill,
                 gameQuest2_Count = 2,
@@ -246,6 +270,8 @@ public static class Scenes {
     static void StoryScene() {
         StoryManager stories = Make<StoryManager>("StoryManager");
         stories.story = Stories();
+        stories.testerCanvas = Hidden("testerCanvas", stories.gameObject);
+        stories.questCanvas = Hidden("questCanvas", stories.gameObject);
         textFiles text = Make<textFiles>("TextFile");
         text.textFile = new TextAsset("سلام لوتی\nمرحله 12 از 20");
     }
@@ -253,7 +279,10 @@ public static class Scenes {
     // ---- 6 Upgrade, 7 Medal ----
 
     static void Upgrade() {
-        Make<UpgradeManager>("UpgradeManager");
+        UpgradeManager upgrade = Make<UpgradeManager>("UpgradeManager");
+        upgrade.helpLifePanel = Hidden("helpLifePanel", upgrade.gameObject);
+        upgrade.helpLightPanel = Hidden("helpLightPanel", upgrade.gameObject);
+        upgrade.helpBuyPanel = Hidden("helpBuyPanel", upgrade.gameObject);
     }
 
     static void Medal() {
@@ -335,9 +364,11 @@ public static class Scenes {
         InGameItems key = Make<InGameItems>("Key", stage, -50);
         key.kind = ItemKinds.Keys;
         key.gameObject.tag = "Key";
-        Obj("EvidenceSpot", stage, "EvidenceSpot", 6);
-        Obj("EvidenceSpot2", stage, "EvidenceSpot2", 12);
-        Obj("EvidenceSpot3", stage, "EvidenceSpot3", 18);
+        for (int i = 0; i < 2; i++) {
+            Obj("EvidenceSpot", stage, "EvidenceSpot", 6 + i);
+            Obj("EvidenceSpot2", stage, "EvidenceSpot2", 12 + i);
+            Obj("EvidenceSpot3", stage, "EvidenceSpot3", 18 + i);
+        }
         Obj("KeySpot1", stage, "KeySpot", 24);
         Obj("KeySpot2", stage, "KeySpot", 26);
 
@@ -346,6 +377,8 @@ public static class Scenes {
         Elevator elevator = Make<Elevator>("Elevator", stage, 45);
         elevator.gameObject.tag = "Elevator";
         elevator.up = Obj("ElevatorTop", elevator.gameObject, null, 0, 10).transform;
+        elevator.upArrow = Hidden("upArrow", elevator.gameObject);
+        elevator.downArrow = Hidden("downArrow", elevator.gameObject);
 
         SetPieceTtrigger setPiece = Make<SetPieceTtrigger>("SetPiece", stage, 75);
         setPiece.gameObject.tag = "SetPiece";
@@ -354,7 +387,7 @@ public static class Scenes {
         FightSpot("FightSpot", stage, 95);
         FightSpot("FightSpotBehind", stage, -10);
 
-        Obj("Wall", stage, "Wall", 100).AddComponent<BoxCollider>();
+        Obj("Wall", stage, "Wall", -20).AddComponent<BoxCollider>();
         GameObject door = Obj("Door", stage, "Wall", 105);
         door.AddComponent<BoxCollider>();
         door.AddComponent<SpriteRenderer>();
@@ -384,6 +417,7 @@ public static class Scenes {
         enemy.right = Obj(name + "Right", setPiece, null, x + 3).transform;
         enemy.shootPoint = Obj(name + "Muzzle", enemy.gameObject, null, 0, 2).transform;
         enemy.bullete = bullet;
+        enemy.spriteLampAi = Make<SpriteRenderer>(name + "Lamp", enemy.gameObject);
         return enemy;
     }
 
@@ -393,7 +427,7 @@ public static class Scenes {
         TutorialManager tutorial = Make<TutorialManager>("TutorialManager");
         tutorial.pages = new GameObject[4];
         for (int i = 0; i < tutorial.pages.Length; i++)
-            tutorial.pages[i] = Obj("Page" + i, tutorial.gameObject);
+            tutorial.pages[i] = i == 0 ? Obj("Page0", tutorial.gameObject) : Hidden("Page" + i, tutorial.gameObject);
     }
 
     /// <summary>

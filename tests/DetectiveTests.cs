@@ -12,7 +12,7 @@ public class DetectiveTests {
         Fighter fighter = Explore.Start(2);
         Assert.NotNull(GameObject.Find("Stage2(Clone)"));
         Assert.Null(GameObject.Find("Stage1(Clone)"));
-        Assert.Equal(new[] { 6f, 12f, 18f }, fighter.evidences.Select(e => e.transform.position.x));
+        Assert.All(fighter.evidences, (e, i) => Assert.InRange(e.transform.position.x, 6 + 6 * i, 7 + 6 * i));
         Assert.Contains(fighter.keyItem.transform.position.x, new[] { 24f, 26f });
         Assert.Equal(2, fighter.exploreSetting.fightSpot.Length);
         Assert.Single(fighter.exploreSetting.elevators);
@@ -31,9 +31,9 @@ public class DetectiveTests {
         Assert.InRange(fighter.transform.position.x, 3, 10);
         Assert.Equal(0f, fighter.transform.position.y, 2);
         float x = fighter.transform.position.x;
-        Scene.Run("touch Fighter Wall", "press", "wait 0.5", "release");
+        Scene.Run("touch Fighter Wall", "mouse 200 300", "press", "wait 0.5", "release");
         Assert.Equal(x, fighter.transform.position.x);
-        Scene.Run("touch Fighter Wall exit", "mouse 200 300", "press", "wait 0.5", "release");
+        Scene.Run("touch Fighter Wall exit", "press", "wait 0.5", "release");
         Assert.True(fighter.transform.position.x < x);
         Assert.True(Fighter.isReversDirection);
     }

@@ -88,10 +88,12 @@ public class GameFlowTests {
         Scene.Run("call GameManager.Use_MOVIE");
         Assert.True(fighter.attachments.FilmAlert.GetBool("show"));
 
-        PlayerPrefs.SetString("HS_Coins", "70");
+        PlayerPrefs.SetString("HS_Coins", "75");
         Scene.Run("call Fighter.PayToReborn false");
         Assert.False(fighter.attachments.GameOverTable.activeSelf);
         Assert.Equal(10, fighter.fighter.life);
+        Assert.Equal("5", PlayerPrefs.GetString("HS_Coins"));
+        Assert.Equal("5", fighter.gameManager.scoreBoard.text);
 
         PlayerPrefs.SetInt("movie_temp", 2);
         Scene.Run("call Fighter.GameOverTester");
@@ -101,6 +103,7 @@ public class GameFlowTests {
         Assert.False(fighter.attachments.GameOverTable.activeSelf);
         Scene.Run("call Fighter.GameOverTester", "call GameManager.TapselTest");
         Assert.False(fighter.attachments.GameOverTable.activeSelf);
+        Assert.Equal("5", PlayerPrefs.GetString("HS_Coins"));
         Assert.True(Scene.Logged("tapseltester"));
     }
 

@@ -76,7 +76,7 @@ public class GunFightTests {
     public void EnemiesShootOncePerShootingStateAndTheirBulletsHurtTheHero() {
         (Fighter fighter, SetPieceTtrigger setPiece) = AtTheSetPiece();
         EnemyAi a = Enemy("EnemyA");
-        a.spriteLampAi.enabled = false;
+        Scene.Run("call EnemyALamp/SpriteRenderer.set_enabled false");
         Scene.Run("wait 0.05");
         Assert.True(a.animator.GetBool("Shoot"));
         Scene.Run("state EnemyA Shoot", "wait 0.2");

@@ -2,6 +2,7 @@
  * The other screens and small parts (jobs 28 to 30 and 33): the upgrade shop, the medal, the
  * tutorial, FrameRate, the cursor, DoNotDestroy, the sound players and the elevator's arrows.
  */
+using System.Linq;
 using Soomla.Store.Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -55,6 +56,7 @@ public class OtherScreensTests {
     [Fact]
     public void TheShopsPanelsEscapeAndWayOut() {
         UpgradeManager shop = Shop();
+        Assert.False(shop.helpBuyPanel.activeSelf || shop.helpLifePanel.activeSelf || shop.helpLightPanel.activeSelf);
         Scene.Run("call UpgradeManager.BuyCoins");
         Assert.True(shop.helpBuyPanel.activeSelf);
         Assert.False(shop.particleEffect.activeSelf);
@@ -100,6 +102,7 @@ public class OtherScreensTests {
     public void TheTutorialShowsItsPagesThenRecordsItselfAndStartsTheGame() {
         Scene.Load("TutorialGame");
         TutorialManager tutorial = Scene.Get<TutorialManager>();
+        Assert.Equal(new[] { true, false, false, false }, tutorial.pages.Select(p => p.activeSelf));
         Scene.Run("call TutorialManager.NextPage true");
         Assert.True(tutorial.pages[1].activeSelf);
         Assert.False(tutorial.pages[0].activeSelf);
@@ -138,11 +141,10 @@ public class OtherScreensTests {
 
     [Fact]
     public void DoNotDestroyKeepsItsObjectAcrossLoads() {
-        Scene.Load("Loading", ("targetLevel", "Map"));
-        GameObject kept = Host.ActiveObjects()[0];
-        kept.AddComponent<DoNotDestroy>();
-        Scene.Run("wait 0.05");
-        Assert.Equal("Map", Host.LoadedScene);
+        Scene.Boot();
+        GameObject kept = Host.Find("MenuMusic");
+        Scene.Run("wait 2");
+        Assert.Equal("MainMenu", Host.LoadedScene);
         Assert.True(kept.activeInHierarchy);
     }
 
@@ -168,6 +170,7 @@ public class OtherScreensTests {
     public void TheElevatorsArrows() {
         Explore.Start();
         Elevator elevator = Scene.Get<Elevator>();
+        Assert.False(elevator.upArrow.activeSelf || elevator.downArrow.activeSelf);
         Scene.Run("call Elevator.ShowUp", "call Elevator.ShowDown");
         Assert.True(elevator.upArrow.activeSelf && elevator.downArrow.activeSelf);
         Scene.Run("call Elevator.HideAll");

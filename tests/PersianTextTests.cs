@@ -55,7 +55,7 @@ public class PersianTextTests {
     public void TheAttitudeMessageNamesTheHighestAttitudesAndSetsTheGifts() {
         Scene.Load("Medal");
         Attributes attributes = Scene.Get<Attributes>();
-        attributes.Show(5, 1, 1, 1);
+        Scene.Run("call Attributes.Show 5 1 1 1");
         Assert.Contains("شجاعت".faConvert(), attributes.dText.text);
         Assert.Equal(new[] { 0, 0, 0 }, new[] { PlayerPrefs.GetInt("Gift0"), PlayerPrefs.GetInt("Gift1"), PlayerPrefs.GetInt("Gift2") });
 

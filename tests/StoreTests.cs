@@ -18,7 +18,7 @@ public class StoreTests {
     [Fact]
     public void TheSyncCopiesBalancesIntoPrefsAndOnlyChangedOnesIntoTheTempCounts() {
         InAppPurchace store = BootToMenu();
-        store.GiveItem("coin", 10);
+        Scene.Run("call InAppPurchace.GiveItem coin 10");
         Assert.Equal(10, PlayerPrefs.GetInt("coin"));
         Assert.Equal(10, PlayerPrefs.GetInt("coin_temp"));
         PlayerPrefs.SetInt("star_temp", 5);
@@ -34,7 +34,7 @@ public class StoreTests {
         Assert.False(Scene.Logged("SYNC star"));
         Assert.True(Scene.Logged("Trying to Invoke method: InAppPurchace.ResetStates couldn't be called."));
 
-        store.TakeItem("coin", 4);
+        Scene.Run("call InAppPurchace.TakeItem coin 4");
         Assert.Equal(6, store.Get_Item_Count("coin"));
         Assert.Equal(6, PlayerPrefs.GetInt("coin_temp"));
         store.ClearItem("coin");

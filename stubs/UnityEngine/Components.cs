@@ -267,7 +267,7 @@ namespace UnityEngine {
     }
 
     public class Renderer : Component {
-        public bool enabled = true;
+        public bool enabled { get; set; } = true;
     }
 
     public class SpriteRenderer : Renderer {
