@@ -2220,7 +2220,10 @@ public class Fighter : MonoBehaviour
 		attachments.GameOverTable.SetActive(false);
 		FighterLifeBarDamage();
 		attachments.reborn_effects.Play();
-		gameManager.PayScore();
+		if (!force)
+		{
+			gameManager.PayScore();
+		}
 		Sound.Play(SoundsKinds.Reborn);
 		if (gameManager.isDetectiveMode)
 		{
@@ -2244,7 +2247,6 @@ public class Fighter : MonoBehaviour
 		attachments.GameOverTable.SetActive(false);
 		FighterLifeBarDamage();
 		attachments.reborn_effects.Play();
-		gameManager.PayScore();
 		Sound.Play(SoundsKinds.Reborn);
 		if (gameManager.isDetectiveMode)
 		{

@@ -133,7 +133,9 @@ void Start(){
 	}
 	
 	public void  PayScore(){
-
+	int c = int.Parse(PlayerPrefs.GetString("HS_Coins")) - payFee;
+	PlayerPrefs.SetString("HS_Coins",string.Empty + c);
+	ShowScore();
 	}
 	
 	public void ShowScore(){
