@@ -51,6 +51,16 @@ public static class Scenes {
         return Obj(name, parent, null, x, y).AddComponent<T>();
     }
 
+    /// <summary>
+    /// A script's array of texts or images, each an object named name[i] under the parent.
+    /// </summary>
+    static T[] Parts<T>(string name, GameObject parent, int count) where T : Component, new() {
+        T[] parts = new T[count];
+        for (int i = 0; i < count; i++)
+            parts[i] = Make<T>(name + "[" + i + "]", parent);
+        return parts;
+    }
+
     // ---- 0 Splash ----
 
     static void Splash() {
@@ -272,6 +282,12 @@ public static class Scenes {
         stories.story = Stories();
         stories.testerCanvas = Hidden("testerCanvas", stories.gameObject);
         stories.questCanvas = Hidden("questCanvas", stories.gameObject);
+        stories.testers = Parts<UnityEngine.UI.Text>("testers", stories.testerCanvas, 30);
+        stories.QuestNames = Parts<UnityEngine.UI.Text>("QuestNames", stories.questCanvas, StoryCount);
+        stories.QuestAmar = Parts<UnityEngine.UI.Text>("QuestAmar", stories.questCanvas, StoryCount);
+        stories.QuestLines = Parts<UnityEngine.UI.Image>("QuestLines", stories.questCanvas, StoryCount);
+        stories.QuestLinesBack = Parts<UnityEngine.UI.Image>("QuestLinesBack", stories.questCanvas, StoryCount);
+        stories.formul = Make<UnityEngine.UI.Text>("formul", stories.questCanvas);
         textFiles text = Make<textFiles>("TextFile");
         text.textFile = new TextAsset("سلام لوتی\nمرحله 12 از 20");
     }

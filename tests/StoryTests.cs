@@ -3,6 +3,7 @@
  * on to the game, and the story tools.
  */
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,6 +19,11 @@ public class StoryTests {
         StoryManager story = Story(0);
         Assert.True(story.tutorial.activeSelf);
         Assert.Equal(0, story.page);
+        List<string> page = Scene.Run("screen");
+        Assert.Contains(page, t => t.StartsWith("questText: "));
+        Assert.DoesNotContain(page, t => t.StartsWith("testers[") || t.StartsWith("Quest") || t.StartsWith("formul"));
+        Assert.Equal(30, Scene.Run("call StoryManager.ShowEditorPaperMode true", "screen").Count(t => t.StartsWith("testers[")));
+        Scene.Run("call StoryManager.ShowEditorPaperMode false");
         Scene.Run("call StoryManager.NextPage");
         Assert.Equal(1, story.page);
         Assert.False(story.NextButton.activeSelf);
