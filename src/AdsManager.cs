@@ -80,7 +80,7 @@ public class AdsManager : MonoBehaviour {
     {
         bool Viewed = false;
         DeveloperInterface.getInstance().showNewVideo(MinimumAward, DeveloperInterface.VideoPlay_TYPE_SKIPPABLE, (connected, isAvailable, award) => {
-            TapselNonSkippableAvailable = isAvailable;
+            TapselSkippableAvailable = isAvailable;
             TapselConnected = connected;
             Viewed = true;
         });

@@ -64,7 +64,7 @@ public class CoinPooler : MonoBehaviour
             coins[i].gameObject.SetActive(true);
             if (Fighter.isReversDirection)
             {
-                coins[i].AddForce(new Vector2(UnityEngine.Random.Range(70, 0), UnityEngine.Random.Range(30, 30)));
+                coins[i].AddForce(new Vector2(UnityEngine.Random.Range(70, 0), UnityEngine.Random.Range(-30, 30)));
                 coins[i].AddTorque(-2);
 
             }

@@ -80,9 +80,9 @@ public class FightSpotAi : MonoBehaviour {
 
     private void ChangeDirection() {
         // eulerAngles.y reads back in 0 to 360, so -180 returns as 180. A yaw near 0 turns toward
-        // -180, and anything else turns back to 0. Example: yaw 3 targets -180, and yaw 180
-        // targets 0.
-        if (Mathf.Abs(transform.eulerAngles.y) < 10)
+        // -180, and anything else turns back to 0. Example: yaw 3 or 359.99 targets -180, and yaw
+        // 180 targets 0.
+        if (Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, 0)) < 10)
             targetAngle = -180f;
         else
             targetAngle = 0f;

@@ -2312,7 +2312,7 @@ public class Fighter : MonoBehaviour
 		testIcon1.SetActive(false);
 		testIcon2.SetActive(false);
 		Cursor.visible = false;
-		Application.CaptureScreenshot(Application.dataPath + "Screenshot " + Time.time + ".png");
+		Application.CaptureScreenshot(Application.dataPath + "/Screenshot " + Time.time + ".png");
 		Sound.Play(SoundsKinds.Click);
 		Cursor.visible = true;
 	}
@@ -2816,7 +2816,7 @@ public class Fighter : MonoBehaviour
 		if (!gameManager.GetOneTimeSuccess())
 		{
 			turn++;
-			if (turn == turnEnd && gameManager.isDetectiveMode)
+			if (turn == turnEnd && !gameManager.isDetectiveMode)
 			{
 				fighter.animator.SetBool("run", true);
 				attachments.background.SetTrigger("slide");

@@ -15,7 +15,7 @@ public class SetPieceTtrigger : MonoBehaviour
 	private float dirOfShoot;
 
 	/// <summary>
-	/// Reset in Start to the size of enemyMembers, including null slots, which UpdateNpcs skips.
+	/// Reset in Start to the number of enemies in enemyMembers, leaving out null slots, which UpdateNpcs skips.
 	/// </summary>
 	private int enemyCounts = 3;
 	/// <summary>
@@ -35,8 +35,11 @@ public class SetPieceTtrigger : MonoBehaviour
 		enemyCounts = enemyMembers.Length;
 
 		foreach (var item in enemyMembers) {
-			// Gives each enemy a reference back to this trigger.
-			item.setPieceTrigger = this;
+			// Gives each enemy a reference back to this trigger; an empty slot is not counted.
+			if (item != null)
+				item.setPieceTrigger = this;
+			else
+				enemyCounts--;
 		}
 		
 		// 270 is the angle the left turn settles on.

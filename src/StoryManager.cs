@@ -227,7 +227,7 @@ public class StoryManager : MonoBehaviour
         fader.SetTrigger("show");
         plane = 0;
         page = 0;
-        currentAnswer = 0;
+        currentAnswer = Mathf.Max(0, currentAnswer);
 
         ChangeActors();
         ChangeBackground();

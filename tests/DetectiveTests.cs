@@ -182,5 +182,9 @@ public class DetectiveTests {
         Assert.Equal(180f, spot.transform.eulerAngles.y, 0);
         Scene.Run("wait 10");
         Assert.Equal(0f, spot.transform.eulerAngles.y, 0);
+        // a yaw just short of 360 is near 0 too
+        spot.transform.eulerAngles = new Vector3(0, 359.99f, 0);
+        Scene.Run("wait 10");
+        Assert.Equal(180f, spot.transform.eulerAngles.y, 0);
     }
 }

@@ -112,6 +112,17 @@ public class GunFightTests {
         Assert.False(fighter.attachments.gun.activeSelf);
     }
 
+    [Fact]
+    public void ASetPieceSkipsAnEmptySlotAndEndsWithItsLastEnemy() {
+        AtTheSetPiece();
+        SetPieceTtrigger setPiece = new GameObject("SetPieceWithAGap").AddComponent<SetPieceTtrigger>();
+        setPiece.enemyMembers = new[] { null, Enemy("EnemyB") };
+        Scene.Run("wait 0.05");
+        Assert.Equal(270f, setPiece.YRotation[0]);
+        Scene.Run("hit HeroBullet0 EnemyB", "hit HeroBullet0 EnemyB", "hit HeroBullet0 EnemyB", "wait 0.1");
+        Assert.True(setPiece.isDone);
+    }
+
     [Theory]
     [InlineData(7f, 3)]
     [InlineData(10f, 2)]

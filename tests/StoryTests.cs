@@ -47,9 +47,11 @@ public class StoryTests {
 
     [Fact]
     public void AnAutoSelectStoryStepsTwoPagesAtATimeAndGoesToTheGame() {
-        StoryManager story = Story(1, ("TutorialPlayed", 1));
+        StoryManager story = Story(1, ("TutorialPlayed", 1), ("SuperPower", "Intelligence"));
         Scene.Run("call StoryManager.NextPage");
         Assert.Equal(2, story.page);
+        // the super power picks the answer
+        Assert.Equal(("Answer 2 said 1\nAnswer 2 said 2\nAnswer 2 said 3").faConvert(), story.completeAnswer_Text.text);
         Scene.Run("call StoryManager.NextPage", "call StoryManager.NextPage", "wait 1.2");
         Assert.Equal("Game", Host.LoadedScene);
         Assert.Equal(1, PlayerPrefs.GetInt("playedLevel"));

@@ -212,6 +212,11 @@ namespace UnityEngine {
                 delta -= 360;
             return a + delta * Clamp01(t);
         }
+
+        public static float DeltaAngle(float current, float target) {
+            float delta = Repeat(target - current, 360);
+            return delta > 180 ? delta - 360 : delta;
+        }
     }
 
     public static class Random {
