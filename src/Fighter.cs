@@ -931,7 +931,7 @@ public class Fighter : MonoBehaviour
 		foreach (GameObject gameObject2 in fightSpot)
 		{
 			bool flag3 = base.transform.position.x < gameObject2.transform.position.x;
-			bool flag4 = Mathf.Abs(gameObject2.transform.eulerAngles.y) < 10f;
+			bool flag4 = Mathf.Abs(Mathf.DeltaAngle(gameObject2.transform.eulerAngles.y, 0f)) < 10f;
 			bool flag5 = (flag3 && flag4) || (!flag3 && !flag4);
 			bool flag6 = flag5;
 			if (!flag6 && Vector3.Distance(base.transform.position, gameObject2.transform.position) < 5f && exploreSetting.canWalk)

@@ -141,6 +141,8 @@ public class DetectiveTests {
         Fighter fighter = Explore.Start();
         FightSpotAi spot = GameObject.Find("FightSpotBehind").GetComponent<FightSpotAi>();
         Animator spotEnemy = spot.animator;
+        // turned back from -180, its yaw reads just short of 360
+        spot.transform.eulerAngles = new Vector3(0, 359.99f, 0);
         Explore.WalkTo(fighter, -6);
         Assert.True(fighter.exploreSetting.sneaking);
         Explore.WalkTo(fighter, -9.2f);
