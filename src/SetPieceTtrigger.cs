@@ -15,7 +15,7 @@ public class SetPieceTtrigger : MonoBehaviour
 	private float dirOfShoot;
 
 	/// <summary>
-	/// Reset in Start to the number of enemies in enemyMembers, leaving out null slots, which UpdateNpcs skips.
+	/// Reset in Start to the number of real enemies; UpdateNpcs skips null slots.
 	/// </summary>
 	private int enemyCounts = 3;
 	/// <summary>

@@ -207,10 +207,7 @@ namespace UnityEngine {
         public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0, length); }
 
         public static float LerpAngle(float a, float b, float t) {
-            float delta = Repeat(b - a, 360);
-            if (delta > 180)
-                delta -= 360;
-            return a + delta * Clamp01(t);
+            return a + DeltaAngle(a, b) * Clamp01(t);
         }
 
         public static float DeltaAngle(float current, float target) {
