@@ -287,7 +287,7 @@ public class Fighter : MonoBehaviour
 		enemyCounStatic = 0f;
 		if (gameManager.isDetectiveMode)
 		{
-			Vector3 position = new Vector3(base.transform.position.x + pan, base.transform.position.y + 0.37f, attachments.camHolder.transform.position.z);
+			Vector3 position = new Vector3(transform.position.x + pan, transform.position.y + 0.37f, attachments.camHolder.transform.position.z);
 			attachments.camHolder.transform.position = position;
 		}
 	}
@@ -306,37 +306,31 @@ public class Fighter : MonoBehaviour
 		PlayerPrefs.SetString("HS_Coins", string.Empty + 0);
 		if (!Application.isEditor)
 		{
-			GameObject[] testTools = attachments.TestTools;
-			foreach (GameObject gameObject in testTools)
+			foreach (GameObject testTool in attachments.TestTools)
 			{
-				if ((bool)gameObject)
+				if (testTool)
 				{
-					gameObject.SetActive(false);
+					testTool.SetActive(false);
 				}
 			}
 		}
 		specialNefleh = 0;
-		int num = 0;
-		int num2 = PlayerPrefs.GetInt("level") + 1;
-		for (int j = 0; j < num2; j++)
+		int stars = 0;
+		int levels = PlayerPrefs.GetInt("level") + 1;
+		for (int j = 0; j < levels; j++)
 		{
 			string key = "LevelStar" + j;
-			int @int = PlayerPrefs.GetInt(key);
-			num += @int;
+			stars += PlayerPrefs.GetInt(key);
 		}
-		int num3 = 100 + Mathf.FloorToInt((float)num / 3f);
-		PlayerPrefs.SetInt("fighter_life_upgrade", num3);
-		myLife = Mathf.FloorToInt((float)num3 / 10f);
-		int num4 = 10;
-		int num5 = 14;
-		int num6 = 13;
-		int num7 = 12;
-		Physics.IgnoreLayerCollision(num4, num4);
-		Physics.IgnoreLayerCollision(num4, num5);
-		Physics.IgnoreLayerCollision(num5, num5);
-		Physics.IgnoreLayerCollision(num7, num5);
-		Physics.IgnoreLayerCollision(num6, num4);
-		Physics.IgnoreLayerCollision(num6, num5);
+		int lifeUpgrade = 100 + Mathf.FloorToInt(stars / 3f);
+		PlayerPrefs.SetInt("fighter_life_upgrade", lifeUpgrade);
+		myLife = Mathf.FloorToInt(lifeUpgrade / 10f);
+		Physics.IgnoreLayerCollision(10, 10);
+		Physics.IgnoreLayerCollision(10, 14);
+		Physics.IgnoreLayerCollision(14, 14);
+		Physics.IgnoreLayerCollision(12, 14);
+		Physics.IgnoreLayerCollision(13, 10);
+		Physics.IgnoreLayerCollision(13, 14);
 		attachmentStatic = attachments;
 		me = this;
 		onetimeStartGame = false;
@@ -365,74 +359,73 @@ public class Fighter : MonoBehaviour
 		elevatorClicked = false;
 		enemyStatic = enemy;
 		attachments.LevelText.text = enemyCounts + " " + Fa.faConvert("مرحله");
-		int num8 = PlayerPrefs.GetInt("SelectedLevel");
-		attachments.introLevelText.text = num8 + " " + Fa.faConvert("مرحله");
+		int selectedLevel = PlayerPrefs.GetInt("SelectedLevel");
+		attachments.introLevelText.text = selectedLevel + " " + Fa.faConvert("مرحله");
 		CanWalk();
 		if (gameManager.isDetectiveMode)
 		{
-			num8 = PlayerPrefs.GetInt("DetectiveSelectedLevel");
-			attachments.introLevelText.text = num8 + " " + Fa.faConvert("مرحله");
-			LoadStage(num8);
+			selectedLevel = PlayerPrefs.GetInt("DetectiveSelectedLevel");
+			attachments.introLevelText.text = selectedLevel + " " + Fa.faConvert("مرحله");
+			LoadStage(selectedLevel);
 			evidences = GameObject.FindGameObjectsWithTag("Evidence");
 			keyItem = GameObject.FindGameObjectWithTag("Key");
-			GameObject[] array2 = GameObject.FindGameObjectsWithTag("Stairs");
+			GameObject[] stairs = GameObject.FindGameObjectsWithTag("Stairs");
 			exploreSetting.fightSpot = GameObject.FindGameObjectsWithTag("FightSpot");
 			exploreSetting.EndGame = GameObject.FindGameObjectWithTag("End").transform;
 			exploreSetting.DetailsGraphic = GameObject.FindGameObjectsWithTag("Details");
 			ShowDetails();
-			GameObject[] array3 = GameObject.FindGameObjectsWithTag("Elevator");
-			exploreSetting.elevators = new Elevator[array3.Length];
-			for (int k = 0; k < array3.Length; k++)
+			GameObject[] elevators = GameObject.FindGameObjectsWithTag("Elevator");
+			exploreSetting.elevators = new Elevator[elevators.Length];
+			for (int k = 0; k < elevators.Length; k++)
 			{
-				exploreSetting.elevators[k] = array3[k].GetComponent<Elevator>();
+				exploreSetting.elevators[k] = elevators[k].GetComponent<Elevator>();
 			}
-			GameObject[] array4 = GameObject.FindGameObjectsWithTag("KeySpot");
-			exploreSetting.keySpots = new Vector3[array4.Length];
-			for (int l = 0; l < array4.Length; l++)
+			GameObject[] keySpots = GameObject.FindGameObjectsWithTag("KeySpot");
+			exploreSetting.keySpots = new Vector3[keySpots.Length];
+			for (int l = 0; l < keySpots.Length; l++)
 			{
-				exploreSetting.keySpots[l] = array4[l].transform.position;
+				exploreSetting.keySpots[l] = keySpots[l].transform.position;
 			}
-			int num9 = Random.Range(0, array4.Length);
-			keyItem.transform.position = array4[num9].transform.position;
-			if (num8 > 10)
+			keyItem.transform.position = keySpots[Random.Range(0, keySpots.Length)].transform.position;
+			if (selectedLevel > 10)
 			{
 				ownedGenerade = 1;
 			}
-			GameObject[] array5 = GameObject.FindGameObjectsWithTag("EvidenceSpot");
-			GameObject[] array6 = GameObject.FindGameObjectsWithTag("EvidenceSpot2");
-			GameObject[] array7 = GameObject.FindGameObjectsWithTag("EvidenceSpot3");
-			exploreSetting.evidenceSpots1 = new Vector3[array5.Length];
-			for (int m = 0; m < array5.Length; m++)
+			GameObject[] evidenceSpots1 = GameObject.FindGameObjectsWithTag("EvidenceSpot");
+			GameObject[] evidenceSpots2 = GameObject.FindGameObjectsWithTag("EvidenceSpot2");
+			GameObject[] evidenceSpots3 = GameObject.FindGameObjectsWithTag("EvidenceSpot3");
+			exploreSetting.evidenceSpots1 = new Vector3[evidenceSpots1.Length];
+			for (int m = 0; m < evidenceSpots1.Length; m++)
 			{
-				exploreSetting.evidenceSpots1[m] = array5[m].transform.position;
+				exploreSetting.evidenceSpots1[m] = evidenceSpots1[m].transform.position;
 			}
-			exploreSetting.evidenceSpots2 = new Vector3[array6.Length];
-			for (int n = 0; n < array6.Length; n++)
+			exploreSetting.evidenceSpots2 = new Vector3[evidenceSpots2.Length];
+			for (int n = 0; n < evidenceSpots2.Length; n++)
 			{
-				exploreSetting.evidenceSpots2[n] = array6[n].transform.position;
+				exploreSetting.evidenceSpots2[n] = evidenceSpots2[n].transform.position;
 			}
-			exploreSetting.evidenceSpots3 = new Vector3[array7.Length];
-			for (int num10 = 0; num10 < array7.Length; num10++)
+			exploreSetting.evidenceSpots3 = new Vector3[evidenceSpots3.Length];
+			for (int i = 0; i < evidenceSpots3.Length; i++)
 			{
-				exploreSetting.evidenceSpots3[num10] = array7[num10].transform.position;
+				exploreSetting.evidenceSpots3[i] = evidenceSpots3[i].transform.position;
 			}
 			exploreSetting.evidenceRandomPose = new int[3];
-			exploreSetting.evidenceRandomPose[0] = Random.Range(0, array5.Length);
-			exploreSetting.evidenceRandomPose[1] = Random.Range(0, array6.Length);
-			exploreSetting.evidenceRandomPose[2] = Random.Range(0, array7.Length);
-			evidences[0].transform.position = array5[exploreSetting.evidenceRandomPose[0]].transform.position;
-			evidences[1].transform.position = array6[exploreSetting.evidenceRandomPose[1]].transform.position;
-			evidences[2].transform.position = array7[exploreSetting.evidenceRandomPose[2]].transform.position;
-			exploreSetting.stairSelector = new StairSelector[array2.Length];
-			for (int num11 = 0; num11 < array2.Length; num11++)
+			exploreSetting.evidenceRandomPose[0] = Random.Range(0, evidenceSpots1.Length);
+			exploreSetting.evidenceRandomPose[1] = Random.Range(0, evidenceSpots2.Length);
+			exploreSetting.evidenceRandomPose[2] = Random.Range(0, evidenceSpots3.Length);
+			evidences[0].transform.position = evidenceSpots1[exploreSetting.evidenceRandomPose[0]].transform.position;
+			evidences[1].transform.position = evidenceSpots2[exploreSetting.evidenceRandomPose[1]].transform.position;
+			evidences[2].transform.position = evidenceSpots3[exploreSetting.evidenceRandomPose[2]].transform.position;
+			exploreSetting.stairSelector = new StairSelector[stairs.Length];
+			for (int i = 0; i < stairs.Length; i++)
 			{
-				exploreSetting.stairSelector[num11] = array2[num11].GetComponent<StairSelector>();
+				exploreSetting.stairSelector[i] = stairs[i].GetComponent<StairSelector>();
 			}
-			GameObject[] array8 = GameObject.FindGameObjectsWithTag("SetPiece");
-			attachments.setPieces = new SetPieceTtrigger[array8.Length];
-			for (int num12 = 0; num12 < array8.Length; num12++)
+			GameObject[] setPieces = GameObject.FindGameObjectsWithTag("SetPiece");
+			attachments.setPieces = new SetPieceTtrigger[setPieces.Length];
+			for (int i = 0; i < setPieces.Length; i++)
 			{
-				attachments.setPieces[num12] = array8[num12].GetComponent<SetPieceTtrigger>();
+				attachments.setPieces[i] = setPieces[i].GetComponent<SetPieceTtrigger>();
 			}
 		}
 		if (PlayerPrefs.GetString("GameMode") == "Endless")
@@ -441,7 +434,7 @@ public class Fighter : MonoBehaviour
 			uiSets.textScore.SetActive(false);
 			uiSets.questMain.SetActive(false);
 		}
-		else if ((bool)attachments.endless_HighScore)
+		else if (attachments.endless_HighScore)
 		{
 			attachments.endless_HighScore.gameObject.SetActive(false);
 		}
@@ -461,19 +454,17 @@ public class Fighter : MonoBehaviour
 		bool active = PlayerPrefs.GetString("SuperPower_Selected") == "Yes" && gameManager.questKind == QuestKind.Endless;
 		ui_assets.medalHolder.SetActive(active);
 		ui_assets.medalHolder_GameOver.SetActive(active);
-		GameObject[] array9 = ui_assets.medals;
-		foreach (GameObject gameObject2 in array9)
+		foreach (GameObject medal in ui_assets.medals)
 		{
-			gameObject2.SetActive(false);
+			medal.SetActive(false);
 		}
-		array9 = ui_assets.medals_GameOver;
-		foreach (GameObject gameObject3 in array9)
+		foreach (GameObject medal in ui_assets.medals_GameOver)
 		{
-			gameObject3.SetActive(false);
+			medal.SetActive(false);
 		}
 		ActiveSuperPowers();
 		Time.timeScale = 1f;
-		if ((bool)attachments.gun)
+		if (attachments.gun)
 		{
 			attachments.gun.SetActive(false);
 		}
@@ -483,17 +474,15 @@ public class Fighter : MonoBehaviour
 	{
 		if (spawnStages)
 		{
-			int num = stage - 1;
-			Object.Instantiate(stages[num], Vector3.zero, Quaternion.identity);
+			Object.Instantiate(stages[stage - 1], Vector3.zero, Quaternion.identity);
 		}
 	}
 
 	private void ShowDetails()
 	{
-		GameObject[] detailsGraphic = exploreSetting.DetailsGraphic;
-		foreach (GameObject gameObject in detailsGraphic)
+		foreach (GameObject detail in exploreSetting.DetailsGraphic)
 		{
-			gameObject.SetActive(PlayerPrefs.GetString("ShowDetails") != "false");
+			detail.SetActive(PlayerPrefs.GetString("ShowDetails") != "false");
 		}
 	}
 
@@ -540,9 +529,9 @@ public class Fighter : MonoBehaviour
 	{
 		if (gameManager.isOpenWorld)
 		{
-			float num = leveldesigner.stagesSteps * (float)(leveldesigner.currentStage + 1) - leveldesigner.stagesSteps / 2f;
-			Debug.Log(num);
-			if (base.transform.position.x > num)
+			float nextStageX = leveldesigner.stagesSteps * (leveldesigner.currentStage + 1) - leveldesigner.stagesSteps / 2f;
+			Debug.Log(nextStageX);
+			if (transform.position.x > nextStageX)
 			{
 				leveldesigner.NextStage();
 			}
@@ -569,9 +558,7 @@ public class Fighter : MonoBehaviour
 				gameManager.GameQuest();
 				if (gameManager.gameMode == GameMode.Endless)
 				{
-					int num2 = 0;
-					int num3 = num2 + enemyCounts * 10;
-					attachments.endless_HighScore.text = string.Empty + num3;
+					attachments.endless_HighScore.text = string.Empty + enemyCounts * 10;
 				}
 				if (gameManager.GetOneTimeSuccess() || gameManager.levelIsComplete)
 				{
@@ -587,18 +574,18 @@ public class Fighter : MonoBehaviour
 				{
 					if (isReversDirection)
 					{
-						enemyReaches = enemy.animator.transform.position.x >= base.transform.position.x - 0.67f - 1.4f;
+						enemyReaches = enemy.animator.transform.position.x >= transform.position.x - 0.67f - 1.4f;
 					}
 					else
 					{
-						enemyReaches = enemy.animator.transform.position.x <= base.transform.position.x + 0.67f + 1.4f;
+						enemyReaches = enemy.animator.transform.position.x <= transform.position.x + 0.67f + 1.4f;
 					}
 					mousePose = MousePose.Not_Clicked;
-					screenMid = (float)Screen.height / attachments.screenTouchMid;
-					ScreenScale = new Vector2(attachments.canvasScaler.referenceResolution.x / (float)Screen.width, attachments.canvasScaler.referenceResolution.y / (float)Screen.height);
+					screenMid = Screen.height / attachments.screenTouchMid;
+					ScreenScale = new Vector2(attachments.canvasScaler.referenceResolution.x / Screen.width, attachments.canvasScaler.referenceResolution.y / Screen.height);
 					verticalCenter = screenMid * ScreenScale.y;
 					attachments.horizontalLine.anchoredPosition = new Vector2(0f, verticalCenter);
-					verticalMousePosition = Input.mousePosition.y * attachments.canvasScaler.referenceResolution.y / (float)Screen.height;
+					verticalMousePosition = Input.mousePosition.y * attachments.canvasScaler.referenceResolution.y / Screen.height;
 					if (enemy.life < 1 && canSpawnEnemy)
 					{
 						Restart();
@@ -607,7 +594,7 @@ public class Fighter : MonoBehaviour
 					{
 						if (gameOver)
 						{
-							enemy.animator.transform.Translate(Vector3.forward * Time.deltaTime * (float)(enemy.WalkSpeed * 2));
+							enemy.animator.transform.Translate(Vector3.forward * Time.deltaTime * (enemy.WalkSpeed * 2));
 							Vector3 b = new Vector3(0f, 90f, 0f);
 							enemy.animator.transform.eulerAngles = Vector3.Lerp(enemy.animator.transform.eulerAngles, b, 10f * Time.deltaTime);
 						}
@@ -644,10 +631,10 @@ public class Fighter : MonoBehaviour
 	{
 		if (isReversDirection)
 		{
-			Tpan = 0f - Tpan;
+			Tpan = -Tpan;
 		}
 		pan = Mathf.Lerp(pan, Tpan, Time.deltaTime * 3f);
-		Vector3 position = new Vector3(base.transform.position.x + pan, base.transform.position.y + 0.37f, attachments.camHolder.transform.position.z);
+		Vector3 position = new Vector3(transform.position.x + pan, transform.position.y + 0.37f, attachments.camHolder.transform.position.z);
 		attachments.camHolder.transform.position = Vector3.Lerp(attachments.camHolder.transform.position, position, Time.deltaTime * settings.cameraSmooth);
 	}
 
@@ -682,47 +669,46 @@ public class Fighter : MonoBehaviour
 
 	private void TestElevator()
 	{
-		if ((bool)currentElevator)
+		if (currentElevator)
 		{
 			currentElevator.HideAll();
 		}
-		if ((bool)currentElevatorDown)
+		if (currentElevatorDown)
 		{
 			currentElevatorDown.HideAll();
 		}
 		currentElevator = null;
 		currentElevatorDown = null;
-		Elevator[] elevators = exploreSetting.elevators;
-		foreach (Elevator elevator in elevators)
+		foreach (Elevator elevator in exploreSetting.elevators)
 		{
-			if (Vector3.Distance(base.transform.position, elevator.transform.position) < 1f)
+			if (Vector3.Distance(transform.position, elevator.transform.position) < 1f)
 			{
 				currentElevator = elevator;
 			}
-			if (Vector3.Distance(base.transform.position, elevator.up.transform.position) < 1f)
+			if (Vector3.Distance(transform.position, elevator.up.transform.position) < 1f)
 			{
 				currentElevatorDown = elevator;
 			}
 		}
-		if ((bool)currentElevator)
+		if (currentElevator)
 		{
 			currentElevator.ShowUp();
 		}
-		if ((bool)currentElevatorDown)
+		if (currentElevatorDown)
 		{
 			currentElevatorDown.ShowDown();
 		}
 		if (!ElevatorMode && elevatorClicked && currentElevator != null)
 		{
 			ElevatorMode = true;
-			base.transform.position = currentElevator.transform.position;
+			transform.position = currentElevator.transform.position;
 			elevatorEndPose = currentElevator.up.position;
 			Invoke("StairSound", 0.7f);
 		}
 		if (!ElevatorDownMode && elevatorClicked && currentElevatorDown != null)
 		{
 			ElevatorDownMode = true;
-			base.transform.position = currentElevatorDown.up.position;
+			transform.position = currentElevatorDown.up.position;
 			elevatorEndPose = currentElevatorDown.transform.position;
 			Sound.Play(SoundsKinds.SlideDown);
 		}
@@ -751,16 +737,16 @@ public class Fighter : MonoBehaviour
 		settings.currentSpeed = 0f;
 		settings.targetSpeed = 0f;
 		fighter.animator.SetFloat("speed", 0f);
-		groundTest.transform.position = base.transform.position;
-		base.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+		groundTest.transform.position = transform.position;
+		transform.eulerAngles = new Vector3(0f, 90f, 0f);
 		isReversDirection = false;
 		if (ElevatorGoUp)
 		{
-			base.transform.Translate(Vector3.up * Time.deltaTime * exploreSetting.elevatorUpSpeed);
+			transform.Translate(Vector3.up * Time.deltaTime * exploreSetting.elevatorUpSpeed);
 		}
 		if (ElevatorGoDown)
 		{
-			base.transform.Translate(Vector3.down * Time.deltaTime * exploreSetting.elevatorDownSpeed);
+			transform.Translate(Vector3.down * Time.deltaTime * exploreSetting.elevatorDownSpeed);
 		}
 	}
 
@@ -777,39 +763,38 @@ public class Fighter : MonoBehaviour
 			ElevatorMove();
 			return;
 		}
-		if ((bool)groundTest)
+		if (groundTest)
 		{
 			groundTest.KeepMeOnTheGround();
 		}
-		bool flag = false;
-		bool flag2 = false;
-		int num = 3;
-		GameObject[] array = evidences;
-		foreach (GameObject gameObject in array)
+		bool nearEvidence = false;
+		bool nearKey = false;
+		int pickRange = 3;
+		foreach (GameObject evidence in evidences)
 		{
-			if (gameObject != null && Vector3.Distance(gameObject.transform.position, base.transform.position) < (float)num)
+			if (evidence != null && Vector3.Distance(evidence.transform.position, transform.position) < pickRange)
 			{
-				flag = true;
-				currentEvidence = gameObject;
+				nearEvidence = true;
+				currentEvidence = evidence;
 			}
 		}
-		if (keyItem != null && Vector3.Distance(keyItem.transform.position, base.transform.position) < (float)num)
+		if (keyItem != null && Vector3.Distance(keyItem.transform.position, transform.position) < pickRange)
 		{
-			flag2 = true;
+			nearKey = true;
 		}
-		pickEvidence = flag && clickedOnEvidence;
-		if (!flag)
+		pickEvidence = nearEvidence && clickedOnEvidence;
+		if (!nearEvidence)
 		{
 			clickedOnEvidence = false;
 		}
-		pickKey = flag2 && clickedOnKey;
-		if (!flag2)
+		pickKey = nearKey && clickedOnKey;
+		if (!nearKey)
 		{
 			clickedOnKey = false;
 		}
 		if (mousePressed && !pickEvidence)
 		{
-			if (Input.mousePosition.x > (float)(Screen.width / 2))
+			if (Input.mousePosition.x > Screen.width / 2)
 			{
 				exploreDirection = ExploreDirection.Right;
 			}
@@ -837,27 +822,27 @@ public class Fighter : MonoBehaviour
 			settings.targetSpeed = 0f;
 			break;
 		case ExploreDirection.Right:
-			base.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+			transform.eulerAngles = new Vector3(0f, 90f, 0f);
 			if (exploreSetting.sneaking && !rightWallColled)
 			{
-				base.transform.Translate(Vector3.forward * Time.deltaTime * settings.currentSpeed / 2f);
+				transform.Translate(Vector3.forward * Time.deltaTime * settings.currentSpeed / 2f);
 			}
 			else if (!rightWallColled)
 			{
-				base.transform.Translate(Vector3.forward * Time.deltaTime * settings.currentSpeed);
+				transform.Translate(Vector3.forward * Time.deltaTime * settings.currentSpeed);
 			}
 			settings.targetSpeed = settings.exploreRunSpeed;
 			isReversDirection = false;
 			break;
 		case ExploreDirection.Left:
-			base.transform.eulerAngles = new Vector3(0f, -90f, 0f);
+			transform.eulerAngles = new Vector3(0f, -90f, 0f);
 			if (exploreSetting.sneaking && !leftWallColled)
 			{
-				base.transform.Translate(Vector3.forward * Time.deltaTime * settings.currentSpeed / 2f);
+				transform.Translate(Vector3.forward * Time.deltaTime * settings.currentSpeed / 2f);
 			}
 			else if (!leftWallColled)
 			{
-				base.transform.Translate(Vector3.forward * Time.deltaTime * settings.currentSpeed);
+				transform.Translate(Vector3.forward * Time.deltaTime * settings.currentSpeed);
 			}
 			settings.targetSpeed = settings.exploreRunSpeed;
 			isReversDirection = true;
@@ -865,41 +850,40 @@ public class Fighter : MonoBehaviour
 		}
 		for (int j = 0; j < attachments.setPieces.Length; j++)
 		{
-			if (Vector3.Distance(base.transform.position, attachments.setPieces[j].transform.position) < 0.5f && !attachments.setPieces[j].isDone)
+			if (Vector3.Distance(transform.position, attachments.setPieces[j].transform.position) < 0.5f && !attachments.setPieces[j].isDone)
 			{
 				currentSetPieceTrigger = attachments.setPieces[j];
 				GoGunFight();
 				attachments.setPieces[j].SetGunFight();
 			}
-			if (Vector3.Distance(base.transform.position, attachments.setPieces[j].transform.position) < 7f && !attachments.setPieces[j].isDone)
+			if (Vector3.Distance(transform.position, attachments.setPieces[j].transform.position) < 7f && !attachments.setPieces[j].isDone)
 			{
-				attachments.setPieces[j].UpdateNpcs(base.transform.position);
+				attachments.setPieces[j].UpdateNpcs(transform.position);
 			}
 		}
-		int num2 = 3;
-		StairSelector[] stairSelector = exploreSetting.stairSelector;
-		foreach (StairSelector stairSelector2 in stairSelector)
+		int stairRange = 3;
+		foreach (StairSelector stairSelector in exploreSetting.stairSelector)
 		{
-			if (stairSelector2.transform.position.y < base.transform.position.y - (float)num2)
+			if (stairSelector.transform.position.y < transform.position.y - stairRange)
 			{
-				stairSelector2.ChangeUp();
+				stairSelector.ChangeUp();
 			}
-			if (stairSelector2.transform.position.y > base.transform.position.y + (float)num2)
+			if (stairSelector.transform.position.y > transform.position.y + stairRange)
 			{
-				stairSelector2.ChangeDown();
+				stairSelector.ChangeDown();
 			}
-			if (Vector3.Distance(base.transform.position, stairSelector2.transform.position) < (float)num2)
+			if (Vector3.Distance(transform.position, stairSelector.transform.position) < stairRange)
 			{
-				currentStairSelector = stairSelector2;
+				currentStairSelector = stairSelector;
 				currentStairSelector.ShowIcons(true);
 			}
 			if (currentStairSelector != null)
 			{
 				if (currentStairSelector.transform.eulerAngles.y == 0f)
 				{
-					if (base.transform.position.x > currentStairSelector.transform.position.x - 1.2f)
+					if (transform.position.x > currentStairSelector.transform.position.x - 1.2f)
 					{
-						if (Input.mousePosition.y > (float)(Screen.height / 2))
+						if (Input.mousePosition.y > Screen.height / 2)
 						{
 							currentStairSelector.ChangeUp();
 						}
@@ -910,9 +894,9 @@ public class Fighter : MonoBehaviour
 					}
 				}
 			}
-			if (currentStairSelector != null && currentStairSelector.transform.eulerAngles.y != 0f && base.transform.position.x < currentStairSelector.transform.position.x + 1.2f)
+			if (currentStairSelector != null && currentStairSelector.transform.eulerAngles.y != 0f && transform.position.x < currentStairSelector.transform.position.x + 1.2f)
 			{
-				if (Input.mousePosition.y > (float)(Screen.height / 2))
+				if (Input.mousePosition.y > Screen.height / 2)
 				{
 					currentStairSelector.ChangeUp();
 				}
@@ -922,43 +906,41 @@ public class Fighter : MonoBehaviour
 				}
 			}
 		}
-		if (currentStairSelector != null && Vector3.Distance(base.transform.position, currentStairSelector.transform.position) > (float)num2)
+		if (currentStairSelector != null && Vector3.Distance(transform.position, currentStairSelector.transform.position) > stairRange)
 		{
 			currentStairSelector.ShowIcons(false);
 		}
 		exploreSetting.sneaking = false;
-		GameObject[] fightSpot = exploreSetting.fightSpot;
-		foreach (GameObject gameObject2 in fightSpot)
+		foreach (GameObject fightSpot in exploreSetting.fightSpot)
 		{
-			bool flag3 = base.transform.position.x < gameObject2.transform.position.x;
-			bool flag4 = Mathf.Abs(Mathf.DeltaAngle(gameObject2.transform.eulerAngles.y, 0f)) < 10f;
-			bool flag5 = (flag3 && flag4) || (!flag3 && !flag4);
-			bool flag6 = flag5;
-			if (!flag6 && Vector3.Distance(base.transform.position, gameObject2.transform.position) < 5f && exploreSetting.canWalk)
+			bool heroOnLeft = transform.position.x < fightSpot.transform.position.x;
+			bool spotNearZero = Mathf.Abs(Mathf.DeltaAngle(fightSpot.transform.eulerAngles.y, 0f)) < 10f;
+			bool facesHero = (heroOnLeft && spotNearZero) || (!heroOnLeft && !spotNearZero);
+			if (!facesHero && Vector3.Distance(transform.position, fightSpot.transform.position) < 5f && exploreSetting.canWalk)
 			{
 				exploreSetting.sneaking = true;
 			}
-			if (!flag6 && Vector3.Distance(base.transform.position, gameObject2.transform.position) < 1f)
+			if (!facesHero && Vector3.Distance(transform.position, fightSpot.transform.position) < 1f)
 			{
-				gameObject2.SendMessage("DeispatchAnimator", SendMessageOptions.DontRequireReceiver);
+				fightSpot.SendMessage("DeispatchAnimator", SendMessageOptions.DontRequireReceiver);
 				exploreSetting.canWalk = false;
 				fighter.animator.SetTrigger("punchFromBehind");
 				Invoke("CanWalk", 1f);
-				exploreSetting.punchFromBehindEffect.transform.position = gameObject2.transform.position + Vector3.up * 3f;
+				exploreSetting.punchFromBehindEffect.transform.position = fightSpot.transform.position + Vector3.up * 3f;
 				exploreSetting.punchFromBehindEffect.Play();
-				gameObject2.transform.position = new Vector3(-1000f, 1000f, 1000f);
+				fightSpot.transform.position = new Vector3(-1000f, 1000f, 1000f);
 				sneakFloat = 0f;
 				fighter.animator.SetFloat("sneak", sneakFloat);
 			}
-			if (flag6 && Vector3.Distance(base.transform.position, gameObject2.transform.position) < 5f)
+			if (facesHero && Vector3.Distance(transform.position, fightSpot.transform.position) < 5f)
 			{
-				currentFightSpot = gameObject2;
+				currentFightSpot = fightSpot;
 				currentFightSpot.transform.position = new Vector3(-1000f, 1000f, 1000f);
-				gameObject2.SendMessage("DestroyBelongedItem", SendMessageOptions.DontRequireReceiver);
+				fightSpot.SendMessage("DestroyBelongedItem", SendMessageOptions.DontRequireReceiver);
 				GoCombat();
 			}
 		}
-		if (Vector3.Distance(base.transform.position, exploreSetting.EndGame.position) < 0.5f)
+		if (Vector3.Distance(transform.position, exploreSetting.EndGame.position) < 0.5f)
 		{
 			gameManager.SetOneTimeSuccess();
 			fighter.animator.SetFloat("speed", 0f);
@@ -966,7 +948,7 @@ public class Fighter : MonoBehaviour
 		if (pickEvidence && !oneTimePick)
 		{
 			oneTimePick = true;
-			if ((bool)currentEvidence)
+			if (currentEvidence)
 			{
 				currentEvidence.SendMessage("Show", SendMessageOptions.DontRequireReceiver);
 			}
@@ -994,13 +976,13 @@ public class Fighter : MonoBehaviour
 			currentDoor.GetComponent<SpriteRenderer>().enabled = false;
 			currentDoor.SendMessage("OverFade", SendMessageOptions.DontRequireReceiver);
 		}
-		if (other.transform.position.x > base.transform.position.x)
+		if (other.transform.position.x > transform.position.x)
 		{
-			exploreSetting.lockAnim.transform.position = base.transform.position + Vector3.right * exploreSetting.lockAnimPose;
+			exploreSetting.lockAnim.transform.position = transform.position + Vector3.right * exploreSetting.lockAnimPose;
 		}
 		else
 		{
-			exploreSetting.lockAnim.transform.position = base.transform.position + Vector3.left * exploreSetting.lockAnimPose;
+			exploreSetting.lockAnim.transform.position = transform.position + Vector3.left * exploreSetting.lockAnimPose;
 		}
 		exploreSetting.lockAnim.SetTrigger("show");
 		Sound.Play(SoundsKinds.Click);
@@ -1031,15 +1013,15 @@ public class Fighter : MonoBehaviour
 			{
 				isNearDoor = false;
 			}
-			if (other.transform.position.x > base.transform.position.x)
+			if (other.transform.position.x > transform.position.x)
 			{
 				rightWallColled = true;
-				exploreSetting.lockAnim.transform.position = base.transform.position + Vector3.right * exploreSetting.lockAnimPose;
+				exploreSetting.lockAnim.transform.position = transform.position + Vector3.right * exploreSetting.lockAnimPose;
 			}
 			else
 			{
 				leftWallColled = true;
-				exploreSetting.lockAnim.transform.position = base.transform.position + Vector3.left * exploreSetting.lockAnimPose;
+				exploreSetting.lockAnim.transform.position = transform.position + Vector3.left * exploreSetting.lockAnimPose;
 			}
 		}
 		else
@@ -1053,7 +1035,7 @@ public class Fighter : MonoBehaviour
 	{
 		if (other.transform.tag == "Wall")
 		{
-			if (other.transform.position.x > base.transform.position.x)
+			if (other.transform.position.x > transform.position.x)
 			{
 				rightWallColled = true;
 			}
@@ -1080,7 +1062,7 @@ public class Fighter : MonoBehaviour
 		clickedOnKey = false;
 		pickKey = false;
 		Sound.Play(SoundsKinds.Evidence);
-		if ((bool)keyItem)
+		if (keyItem)
 		{
 			Object.Destroy(keyItem);
 		}
@@ -1095,7 +1077,7 @@ public class Fighter : MonoBehaviour
 		CancelInvoke("PickEvidenceDone");
 		pickEvidence = false;
 		Sound.Play(SoundsKinds.Evidence);
-		if ((bool)currentEvidence)
+		if (currentEvidence)
 		{
 			Object.Destroy(currentEvidence);
 		}
@@ -1156,11 +1138,11 @@ public class Fighter : MonoBehaviour
 		fighter.animator.ResetTrigger("swipeBack");
 		if (isReversDirection)
 		{
-			attachments.camHolder.transform.position = new Vector3(base.transform.position.x + settings.combatCamPoseReverse.x, base.transform.position.y + settings.combatCamPoseReverse.y, 0f);
+			attachments.camHolder.transform.position = new Vector3(transform.position.x + settings.combatCamPoseReverse.x, transform.position.y + settings.combatCamPoseReverse.y, 0f);
 		}
 		else
 		{
-			attachments.camHolder.transform.position = new Vector3(base.transform.position.x + settings.combatCamResetPose.x, base.transform.position.y + settings.combatCamResetPose.y, 0f);
+			attachments.camHolder.transform.position = new Vector3(transform.position.x + settings.combatCamResetPose.x, transform.position.y + settings.combatCamResetPose.y, 0f);
 		}
 		ShowUi();
 		enemy.animator.gameObject.SetActive(true);
@@ -1231,11 +1213,11 @@ public class Fighter : MonoBehaviour
 	public void Explode(Vector3 pos)
 	{
 		Debug.Log("Explode " + pos);
-		if ((bool)currentSetPieceTrigger)
+		if (currentSetPieceTrigger)
 		{
 			foreach (EnemyAi current in currentSetPieceTrigger.enemyMembers)
 			{
-				if ((bool)current)
+				if (current)
 				{
 					current.RangedDamage(pos);
 				}
@@ -1251,7 +1233,7 @@ public class Fighter : MonoBehaviour
 		generade.isKinematic = false;
 		generade.velocity = Vector3.zero;
 		generade.angularVelocity = Vector3.zero;
-		generade.AddForce((base.transform.forward + Vector3.up / 1.5f) * 700f);
+		generade.AddForce((transform.forward + Vector3.up / 1.5f) * 700f);
 		Invoke("ResetGenerade", 4f);
 		Invoke("ActiveGenerade", 1f);
 	}
@@ -1283,21 +1265,21 @@ public class Fighter : MonoBehaviour
 		}
 		CamPoser(exploreSetting.gunFightCamPose);
 		ShootPoint = Input.mousePosition;
-		ShootPoint.z = 0f - Camera.main.transform.position.z;
+		ShootPoint.z = -Camera.main.transform.position.z;
 		ShootPoint = Camera.main.ScreenToWorldPoint(ShootPoint);
-		float num = base.transform.position.y + 2f - ShootPoint.y;
-		float num2 = base.transform.position.x - ShootPoint.x;
+		float shootHeight = transform.position.y + 2f - ShootPoint.y;
+		float shootDistance = transform.position.x - ShootPoint.x;
 		if (isReversDirection)
 		{
-			attachments.fireGun.startRotation = (0f - num) / 10f - 3.14f;
-			CanShoot = num2 > 5f;
+			attachments.fireGun.startRotation = -shootHeight / 10f - 3.14f;
+			CanShoot = shootDistance > 5f;
 		}
 		else
 		{
-			attachments.fireGun.startRotation = num / 10f;
-			CanShoot = num2 < -5f;
+			attachments.fireGun.startRotation = shootHeight / 10f;
+			CanShoot = shootDistance < -5f;
 		}
-		fighter.animator.SetFloat("dirOfShoot", num);
+		fighter.animator.SetFloat("dirOfShoot", shootHeight);
 		AnimatorStateInfo nextAnimatorStateInfo = fighter.animator.GetNextAnimatorStateInfo(4);
 		if (nextAnimatorStateInfo.IsTag("damaging"))
 		{
@@ -1305,7 +1287,7 @@ public class Fighter : MonoBehaviour
 			Debug.Log("damaging");
 		}
 		fighter.animator.SetBool("Shoot", mousePressed && CanShoot);
-		currentSetPieceTrigger.UpdateNpcs(base.transform.position);
+		currentSetPieceTrigger.UpdateNpcs(transform.position);
 		if (throughGenerade)
 		{
 			fighter.animator.SetTrigger("generade");
@@ -1381,18 +1363,18 @@ public class Fighter : MonoBehaviour
 		canSpawnEnemy = false;
 		ResetEnemyAnimator();
 		zayeTimer = 0;
-		int num = enemyCounts + 1;
-		attachments.LevelText.text = num + " " + Fa.faConvert("نفر");
-		float num2 = Mathf.Min(1f, (float)enemyCounts / 10f);
-		enemy.animator.SetFloat("startPunchSpeed", num2);
+		int enemyNumber = enemyCounts + 1;
+		attachments.LevelText.text = enemyNumber + " " + Fa.faConvert("نفر");
+		float punchSpeed = Mathf.Min(1f, enemyCounts / 10f);
+		enemy.animator.SetFloat("startPunchSpeed", punchSpeed);
 		enemy.animator.SetBool("reached", false);
 		enemy.animator.SetTrigger("Reset");
-		float num3 = 7f;
+		float enemyOffset = 7f;
 		if (isReversDirection)
 		{
-			num3 = 0f - num3;
+			enemyOffset = -enemyOffset;
 		}
-		enemy.animator.transform.position = new Vector3(base.transform.position.x + num3, fighter.animator.transform.position.y, 0f);
+		enemy.animator.transform.position = new Vector3(transform.position.x + enemyOffset, fighter.animator.transform.position.y, 0f);
 		if (isReversDirection)
 		{
 			enemy.animator.transform.eulerAngles = new Vector3(0f, 90f, 0f);
@@ -1407,25 +1389,25 @@ public class Fighter : MonoBehaviour
 		CancelInvoke("ChangeState");
 		EnemyLifeBarDamage();
 		Invoke("ChangeState", 2f);
-		int num4 = Random.Range(0, enemy.mustash.Length + 1);
+		int look = Random.Range(0, enemy.mustash.Length + 1);
 		for (int j = 0; j < enemy.mustash.Length; j++)
 		{
-			enemy.mustash[j].SetActive(j == num4);
+			enemy.mustash[j].SetActive(j == look);
 		}
-		num4 = Random.Range(0, enemy.head.Length);
+		look = Random.Range(0, enemy.head.Length);
 		for (int k = 0; k < enemy.head.Length; k++)
 		{
-			enemy.head[k].SetActive(k == num4);
+			enemy.head[k].SetActive(k == look);
 		}
-		num4 = Random.Range(0, enemy.hair.Length + 1);
+		look = Random.Range(0, enemy.hair.Length + 1);
 		for (int l = 0; l < enemy.hair.Length; l++)
 		{
-			enemy.hair[l].SetActive(l == num4);
+			enemy.hair[l].SetActive(l == look);
 		}
-		num4 = Random.Range(0, enemy.hat.Length + 1);
+		look = Random.Range(0, enemy.hat.Length + 1);
 		for (int m = 0; m < enemy.hat.Length; m++)
 		{
-			enemy.hat[m].SetActive(m == num4);
+			enemy.hat[m].SetActive(m == look);
 		}
 	}
 
@@ -1465,10 +1447,10 @@ public class Fighter : MonoBehaviour
 
 	private void Combat()
 	{
-		bool flag = true;
+		bool enemyNotAttacking = true;
 		if (enemy.animator.GetCurrentAnimatorStateInfo(0).IsTag("attacking"))
 		{
-			flag = false;
+			enemyNotAttacking = false;
 		}
 		enemyCounStatic = Mathf.FloorToInt(enemyCounts);
 		canNotActiveSpecials = isSpecial || enemyIsDead || !enemyReaches;
@@ -1513,22 +1495,22 @@ public class Fighter : MonoBehaviour
 			firstPressPos = Input.mousePosition;
 			if (isReversDirection)
 			{
-				if (Input.mousePosition.x < (float)(Screen.width / 2) && verticalMousePosition > verticalCenter)
+				if (Input.mousePosition.x < Screen.width / 2 && verticalMousePosition > verticalCenter)
 				{
 					SetMousePose(MousePose.Up_damage);
 				}
-				if (Input.mousePosition.x < (float)(Screen.width / 2) && verticalMousePosition <= verticalCenter)
+				if (Input.mousePosition.x < Screen.width / 2 && verticalMousePosition <= verticalCenter)
 				{
 					SetMousePose(MousePose.Down_damage);
 				}
 			}
 			else
 			{
-				if (Input.mousePosition.x > (float)(Screen.width / 2) && verticalMousePosition > verticalCenter)
+				if (Input.mousePosition.x > Screen.width / 2 && verticalMousePosition > verticalCenter)
 				{
 					SetMousePose(MousePose.Up_damage);
 				}
-				if (Input.mousePosition.x > (float)(Screen.width / 2) && verticalMousePosition <= verticalCenter)
+				if (Input.mousePosition.x > Screen.width / 2 && verticalMousePosition <= verticalCenter)
 				{
 					SetMousePose(MousePose.Down_damage);
 				}
@@ -1537,27 +1519,26 @@ public class Fighter : MonoBehaviour
 		if (mousePressed)
 		{
 			currentSwipe = (Vector2)Input.mousePosition - firstPressPos;
-			float num = 1000f * (currentSwipe.x / (float)Screen.width);
-			int num2 = Mathf.FloorToInt(num);
-			bool flag2 = false;
-			bool flag3 = true;
+			int swipe = Mathf.FloorToInt(1000f * (currentSwipe.x / Screen.width));
+			bool swipeBack = false;
+			bool swipeForward = true;
 			if (isReversDirection)
 			{
-				flag2 = num2 > 200;
-				flag3 = num2 < -200;
+				swipeBack = swipe > 200;
+				swipeForward = swipe < -200;
 			}
 			else
 			{
-				flag2 = num2 < -200;
-				flag3 = num2 > 200;
+				swipeBack = swipe < -200;
+				swipeForward = swipe > 200;
 			}
-			if (flag2 && canSwipeBack && !swiping)
+			if (swipeBack && canSwipeBack && !swiping)
 			{
 				fighter.animator.SetTrigger("swipeBack");
 				canSwipeBack = false;
 				swiping = true;
 			}
-			if (flag3 && canSwipeBack && !swiping && enemyReaches && flag)
+			if (swipeForward && canSwipeBack && !swiping && enemyReaches && enemyNotAttacking)
 			{
 				ForceEnemyToAttack();
 				canSwipeBack = false;
@@ -1568,7 +1549,7 @@ public class Fighter : MonoBehaviour
 			}
 			if (isReversDirection)
 			{
-				if (Input.mousePosition.x >= (float)(Screen.width / 2) && verticalMousePosition > verticalCenter)
+				if (Input.mousePosition.x >= Screen.width / 2 && verticalMousePosition > verticalCenter)
 				{
 					SetMousePose(MousePose.Up_Block);
 				}
@@ -1576,7 +1557,7 @@ public class Fighter : MonoBehaviour
 				{
 					attachments.touchGuideUpLeft.SetBool("showing", false);
 				}
-				if (Input.mousePosition.x >= (float)(Screen.width / 2) && verticalMousePosition <= verticalCenter)
+				if (Input.mousePosition.x >= Screen.width / 2 && verticalMousePosition <= verticalCenter)
 				{
 					SetMousePose(MousePose.Down_Block);
 				}
@@ -1587,7 +1568,7 @@ public class Fighter : MonoBehaviour
 			}
 			else
 			{
-				if (Input.mousePosition.x <= (float)(Screen.width / 2) && verticalMousePosition > verticalCenter)
+				if (Input.mousePosition.x <= Screen.width / 2 && verticalMousePosition > verticalCenter)
 				{
 					SetMousePose(MousePose.Up_Block);
 				}
@@ -1595,7 +1576,7 @@ public class Fighter : MonoBehaviour
 				{
 					attachments.touchGuideUpLeft.SetBool("showing", false);
 				}
-				if (Input.mousePosition.x <= (float)(Screen.width / 2) && verticalMousePosition <= verticalCenter)
+				if (Input.mousePosition.x <= Screen.width / 2 && verticalMousePosition <= verticalCenter)
 				{
 					SetMousePose(MousePose.Down_Block);
 				}
@@ -1623,9 +1604,9 @@ public class Fighter : MonoBehaviour
 		}
 		enemyDirection = Mathf.Lerp(enemyDirection, enemyDirectionTarget, Time.deltaTime * enemy.ChangeStateSmooth);
 		enemy.animator.SetFloat("direction", enemyDirection);
-		bool flag4 = (mousePose == MousePose.Down_Block || mousePose == MousePose.Up_Block) && mousePressed;
-		fighter.animator.SetBool("isDefending", flag4);
-		if (flag4 && !oneTimeDefending)
+		bool defending = (mousePose == MousePose.Down_Block || mousePose == MousePose.Up_Block) && mousePressed;
+		fighter.animator.SetBool("isDefending", defending);
+		if (defending && !oneTimeDefending)
 		{
 			fighter.animator.SetTrigger("defend");
 			oneTimeDefending = true;
@@ -1634,7 +1615,7 @@ public class Fighter : MonoBehaviour
 				moveBufferPattern[i] = 0;
 			}
 		}
-		if (!flag4 && oneTimeDefending)
+		if (!defending && oneTimeDefending)
 		{
 			oneTimeDefending = false;
 			fighter.animator.SetTrigger("idle");
@@ -1654,11 +1635,10 @@ public class Fighter : MonoBehaviour
 			NextMove(4);
 			break;
 		}
-		int num3 = SumArray(moveBufferPattern);
-		fighter.animator.SetBool("haveToAct", num3 > 0);
+		fighter.animator.SetBool("haveToAct", SumArray(moveBufferPattern) > 0);
 		if (!enemyReaches)
 		{
-			enemy.animator.transform.Translate(Vector3.forward * Time.deltaTime * (float)enemy.WalkSpeed);
+			enemy.animator.transform.Translate(Vector3.forward * Time.deltaTime * enemy.WalkSpeed);
 		}
 		else
 		{
@@ -1709,8 +1689,7 @@ public class Fighter : MonoBehaviour
 
 	private void ActiveSuperPowers()
 	{
-		string @string = PlayerPrefs.GetString("SuperPower");
-		switch (@string)
+		switch (PlayerPrefs.GetString("SuperPower"))
 		{
 		case "Courage":
 			ui_assets.medals[0].SetActive(true);
@@ -1758,11 +1737,11 @@ public class Fighter : MonoBehaviour
 		enemy.animator.ResetTrigger("dizzy");
 		enemy.animator.SetTrigger("die");
 		enemy.die_Effect.Play();
-		int num = 3;
-		attachments.coin.Pool(num);
-		int num2 = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-		num2 += num;
-		PlayerPrefs.SetString("HS_Coins", string.Empty + num2);
+		int coins = 3;
+		attachments.coin.Pool(coins);
+		int balance = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+		balance += coins;
+		PlayerPrefs.SetString("HS_Coins", string.Empty + balance);
 		Sound.Play(SoundsKinds.EnemyDie);
 		ResetEnemyTriggers();
 		attachments.camAnimator.SetTrigger("enemyDown");
@@ -1778,7 +1757,6 @@ public class Fighter : MonoBehaviour
 
 	private void ResetAllSpecials()
 	{
-		string @string = PlayerPrefs.GetString("SuperPower");
 		specials.Chak = 0;
 		specials.Pekhe = 0;
 		ShowSpecial();
@@ -1786,10 +1764,9 @@ public class Fighter : MonoBehaviour
 
 	private void SetFadeOff()
 	{
-		GameObject[] array = startGameExtras;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject extra in startGameExtras)
 		{
-			gameObject.SetActive(false);
+			extra.SetActive(false);
 		}
 		afterFade = true;
 	}
@@ -1812,20 +1789,19 @@ public class Fighter : MonoBehaviour
 
 	private void ActiveSpecial()
 	{
-		int num = sKind;
 		doSpecial = false;
-		specialKind = (SpecialKinds)num;
-		fighter.animator.SetFloat("specialkind", num);
+		specialKind = (SpecialKinds)sKind;
+		fighter.animator.SetFloat("specialkind", sKind);
 		fighter.animator.SetTrigger("special");
 		isSpecial = true;
 		enemy.animator.SetTrigger("dizzy");
-		enemy.animator.SetFloat("dizzyKind", num);
+		enemy.animator.SetFloat("dizzyKind", sKind);
 		CancelInvoke("ChangeState");
 		if (enemyReaches)
 		{
 			enemy.animator.SetTrigger("dizzy");
 		}
-		string @string = PlayerPrefs.GetString("SuperPower");
+		string superPower = PlayerPrefs.GetString("SuperPower");
 		switch (specialKind)
 		{
 		case SpecialKinds.Chak:
@@ -1836,7 +1812,7 @@ public class Fighter : MonoBehaviour
 			s_pekhe_count += 1f;
 			specials.Pekhe = 0;
 			enemy.life -= 4;
-			if (@string == MedalManager.SupePowerName(1))
+			if (superPower == MedalManager.SupePowerName(1))
 			{
 				enemy.life -= 2;
 			}
@@ -1871,20 +1847,20 @@ public class Fighter : MonoBehaviour
 			Invoke("Arbade_Effects", 0.4f);
 			Invoke("SoundScream", 0.45f);
 			attachments.coin.transform.position = enemy.head[0].transform.position;
-			int num2 = 4;
-			attachments.coin.Pool(num2);
-			int num3 = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-			num3 += num2;
-			PlayerPrefs.SetString("HS_Coins", string.Empty + num3);
+			int coins = 4;
+			attachments.coin.Pool(coins);
+			int balance = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+			balance += coins;
+			PlayerPrefs.SetString("HS_Coins", string.Empty + balance);
 			enemy.life -= 4;
 			if (enemy.life < 0)
 			{
 				enemy.life = 0;
 			}
-			num2 = 6;
-			num3 = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-			num3 += num2;
-			PlayerPrefs.SetString("HS_Coins", string.Empty + num3);
+			coins = 6;
+			balance = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+			balance += coins;
+			PlayerPrefs.SetString("HS_Coins", string.Empty + balance);
 			DoEnemyDamage(enemy.head[0].transform.position);
 			EnemyLifeBarDamage();
 			break;
@@ -1921,23 +1897,19 @@ public class Fighter : MonoBehaviour
 
 	private void ShowSpecial()
 	{
-		int @int = PlayerPrefs.GetInt("upgrade_chack_temp");
-		int int2 = PlayerPrefs.GetInt("upgrade_pekhe_temp");
-		int int3 = PlayerPrefs.GetInt("upgrade_zaye_temp");
-		int int4 = PlayerPrefs.GetInt("upgrade_arbade_temp");
-		int num = Mathf.FloorToInt((float)@int / 833.3333f);
-		int num2 = Mathf.FloorToInt((float)int2 / 833.3333f);
-		int num3 = Mathf.FloorToInt((float)int4 / 833.3333f);
-		int num4 = Mathf.FloorToInt((float)int3 / 833.3333f);
-		bool flag = specials.Chak > 3 - num;
-		bool flag2 = specials.Pekhe > 3 - num2;
-		bool flag3 = specials.Zaye > 4 - num4;
-		bool flag4 = specials.Arbade > 4 - num3;
-		attachments.SpecialButton_Chack.SetActive(flag);
-		attachments.SpecialButton_Pekhe.SetActive(flag2);
-		attachments.SpecialButton_Zaye.SetActive(flag3);
-		attachments.SpecialButton_Arbade.SetActive(flag4);
-		if (flag)
+		int levelChack = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_chack_temp") / 833.3333f);
+		int levelPekhe = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_pekhe_temp") / 833.3333f);
+		int levelArbade = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_arbade_temp") / 833.3333f);
+		int levelZaye = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_zaye_temp") / 833.3333f);
+		bool chackReady = specials.Chak > 3 - levelChack;
+		bool pekheReady = specials.Pekhe > 3 - levelPekhe;
+		bool zayeReady = specials.Zaye > 4 - levelZaye;
+		bool arbadeReady = specials.Arbade > 4 - levelArbade;
+		attachments.SpecialButton_Chack.SetActive(chackReady);
+		attachments.SpecialButton_Pekhe.SetActive(pekheReady);
+		attachments.SpecialButton_Zaye.SetActive(zayeReady);
+		attachments.SpecialButton_Arbade.SetActive(arbadeReady);
+		if (chackReady)
 		{
 			ui_assets.chack.sprite = ui_assets.frame_On;
 			ui_assets.chach_text.color = ui_assets.text_on;
@@ -1947,7 +1919,7 @@ public class Fighter : MonoBehaviour
 			ui_assets.chack.sprite = ui_assets.frame_Off;
 			ui_assets.chach_text.color = ui_assets.text_off;
 		}
-		if (flag2)
+		if (pekheReady)
 		{
 			ui_assets.pekhe.sprite = ui_assets.frame_On;
 			ui_assets.pekhe_text.color = ui_assets.text_on;
@@ -1957,7 +1929,7 @@ public class Fighter : MonoBehaviour
 			ui_assets.pekhe.sprite = ui_assets.frame_Off;
 			ui_assets.pekhe_text.color = ui_assets.text_off;
 		}
-		if (flag3)
+		if (zayeReady)
 		{
 			ui_assets.zaye.sprite = ui_assets.frame_On;
 			ui_assets.zaye_text.color = ui_assets.text_on;
@@ -1967,7 +1939,7 @@ public class Fighter : MonoBehaviour
 			ui_assets.zaye.sprite = ui_assets.frame_Off;
 			ui_assets.zaye_text.color = ui_assets.text_off;
 		}
-		if (flag4)
+		if (arbadeReady)
 		{
 			ui_assets.arbade.sprite = ui_assets.frame_On;
 			ui_assets.arbade_text.color = ui_assets.text_on;
@@ -2001,9 +1973,9 @@ public class Fighter : MonoBehaviour
 		zayeTimer = 0;
 		if (enemy.life >= 1 && !gameOver && !fighterDoingCombo)
 		{
-			int num = Random.Range(0, 2);
-			enemyDirectionState = (Direction)num;
-			enemyDirectionTarget = num;
+			int direction = Random.Range(0, 2);
+			enemyDirectionState = (Direction)direction;
+			enemyDirectionTarget = direction;
 			CancelInvoke("ChangeState");
 			if (enemyState == FighterState.ToJoking)
 			{
@@ -2068,9 +2040,9 @@ public class Fighter : MonoBehaviour
 	private void ChangeEnemyPunchDirection()
 	{
 		OneTimeCombo = true;
-		int num = Random.Range(0, 2);
+		int punchDir = Random.Range(0, 2);
 		ResetEnemyTriggers();
-		switch (num)
+		switch (punchDir)
 		{
 		case 0:
 			enemy.animator.SetFloat("punchDir", 0f);
@@ -2138,7 +2110,7 @@ public class Fighter : MonoBehaviour
 		attachments.ResumeText.text = string.Empty;
 		CancelInvoke("ResumeCounter");
 		resume_timer = 0;
-		if ((bool)graphicDetailToggle)
+		if (graphicDetailToggle)
 		{
 			graphicDetailToggle.isOn = PlayerPrefs.GetString("ShowDetails") != "false";
 		}
@@ -2155,13 +2127,13 @@ public class Fighter : MonoBehaviour
 
 	private void ResumeCounter()
 	{
-		int num = 1 + (300 - resume_timer) / 100;
-		if (num != oldCounter)
+		int count = 1 + (300 - resume_timer) / 100;
+		if (count != oldCounter)
 		{
-			oldCounter = num;
+			oldCounter = count;
 			Sound.Play(SoundsKinds.Counter);
 		}
-		attachments.ResumeText.text = string.Empty + num;
+		attachments.ResumeText.text = string.Empty + count;
 		resume_timer++;
 		Invoke("ResumeCounter", 0.001f);
 		if (resume_timer > 300)
@@ -2207,8 +2179,8 @@ public class Fighter : MonoBehaviour
 
 	public void PayToReborn(bool force)
 	{
-		int num = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-		if (!force && gameManager.payFee > num)
+		int coins = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+		if (!force && gameManager.payFee > coins)
 		{
 			attachments.notEnoughMoneyAlert.SetTrigger("show");
 			Sound.Play(SoundsKinds.Block);
@@ -2331,13 +2303,12 @@ public class Fighter : MonoBehaviour
 
 	public int SumArray(int[] toBeSummed)
 	{
-		int num = 0;
-		int[] array = toBeSummed;
-		foreach (int num2 in array)
+		int sum = 0;
+		foreach (int value in toBeSummed)
 		{
-			num += num2;
+			sum += value;
 		}
-		return num;
+		return sum;
 	}
 
 	private void MovePattern()
@@ -2371,13 +2342,13 @@ public class Fighter : MonoBehaviour
 		}
 		for (int i = 0; i < moveBufferPattern.Length; i++)
 		{
-			int num = currentPattern + nextBuffer;
-			if (num >= moveBufferPattern.Length)
+			int slot = currentPattern + nextBuffer;
+			if (slot >= moveBufferPattern.Length)
 			{
 				nextBuffer = 0;
-				num = currentPattern + nextBuffer;
+				slot = currentPattern + nextBuffer;
 			}
-			if (moveBufferPattern[num] != 0)
+			if (moveBufferPattern[slot] != 0)
 			{
 				nextBuffer++;
 				break;
@@ -2420,23 +2391,19 @@ public class Fighter : MonoBehaviour
 		{
 			return;
 		}
-		int @int = PlayerPrefs.GetInt("upgrade_chack_temp");
-		int int2 = PlayerPrefs.GetInt("upgrade_pekhe_temp");
-		int int3 = PlayerPrefs.GetInt("upgrade_zaye_temp");
-		int int4 = PlayerPrefs.GetInt("upgrade_arbade_temp");
-		int num = Mathf.FloorToInt((float)@int / 833.3333f);
-		int num2 = Mathf.FloorToInt((float)int2 / 833.3333f);
-		int num3 = Mathf.FloorToInt((float)int4 / 833.3333f);
-		int num4 = Mathf.FloorToInt((float)int3 / 833.3333f);
+		int levelChack = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_chack_temp") / 833.3333f);
+		int levelPekhe = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_pekhe_temp") / 833.3333f);
+		int levelArbade = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_arbade_temp") / 833.3333f);
+		int levelZaye = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_zaye_temp") / 833.3333f);
 		for (int m = 0; m < 5; m++)
 		{
 			if (m < 4)
 			{
-				attachments.SpecialLights_Chack_P[m].SetActive(m < 4 - num);
-				attachments.SpecialLights_Pekhe_P[m].SetActive(m < 4 - num2);
+				attachments.SpecialLights_Chack_P[m].SetActive(m < 4 - levelChack);
+				attachments.SpecialLights_Pekhe_P[m].SetActive(m < 4 - levelPekhe);
 			}
-			attachments.SpecialLights_Zaye_P[m].SetActive(m < 5 - num4);
-			attachments.SpecialLights_Arbade_P[m].SetActive(m < 5 - num3);
+			attachments.SpecialLights_Zaye_P[m].SetActive(m < 5 - levelZaye);
+			attachments.SpecialLights_Arbade_P[m].SetActive(m < 5 - levelArbade);
 		}
 	}
 
@@ -2445,8 +2412,8 @@ public class Fighter : MonoBehaviour
 		Debug.Log("Damage from bullet");
 		if (fighter.life > 0)
 		{
-			int num = 3;
-			fighter.life = Mathf.Max(0, fighter.life - num);
+			int damage = 3;
+			fighter.life = Mathf.Max(0, fighter.life - damage);
 			FighterLifeBarDamage();
 			Sound.Play(SoundsKinds.Hero_02);
 			IsFighterDied();
@@ -2460,9 +2427,9 @@ public class Fighter : MonoBehaviour
 			return;
 		}
 		fighter.animator.SetBool("ComeOn", false);
-		bool flag = (mousePose == MousePose.Down_Block && dir == Direction.Down) || (mousePose == MousePose.Up_Block && dir == Direction.Up);
+		bool blocked = (mousePose == MousePose.Down_Block && dir == Direction.Down) || (mousePose == MousePose.Up_Block && dir == Direction.Up);
 		oneTimeDamageMe = true;
-		if (flag)
+		if (blocked)
 		{
 			Sound.Play(SoundsKinds.Block);
 			fighter.animator.SetTrigger("block");
@@ -2477,13 +2444,12 @@ public class Fighter : MonoBehaviour
 		Sound.Play(SoundsKinds.Beat);
 		Invoke("HeroDamageSound", 0.3f);
 		ResetAllSpecials();
-		string @string = PlayerPrefs.GetString("SuperPower");
-		int num = 3;
-		if (@string == MedalManager.SupePowerName(0))
+		int damage = 3;
+		if (PlayerPrefs.GetString("SuperPower") == MedalManager.SupePowerName(0))
 		{
-			num = 2;
+			damage = 2;
 		}
-		fighter.life = Mathf.Max(0, fighter.life - num);
+		fighter.life = Mathf.Max(0, fighter.life - damage);
 		FighterLifeBarDamage();
 		IsFighterDied();
 		if (fighter.life > 0 && !isSpecial)
@@ -2497,12 +2463,12 @@ public class Fighter : MonoBehaviour
 	{
 		if (fighter.life <= 0)
 		{
-			int num = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+			int coins = int.Parse(PlayerPrefs.GetString("HS_Coins"));
 			if (gameManager.questKind == QuestKind.Endless)
 			{
 				attachments.gameover_LevelText.text = Fa.faConvert("بی پایان");
-				int num2 = num + enemyCounts * 10;
-				attachments.gameover_HighScore.text = string.Empty + num2;
+				int score = coins + enemyCounts * 10;
+				attachments.gameover_HighScore.text = string.Empty + score;
 				attachments.ShareGameOver.SetActive(true);
 			}
 			else
@@ -2510,13 +2476,13 @@ public class Fighter : MonoBehaviour
 				attachments.gameover_LevelText.text = enemyCounts + " " + Fa.faConvert("نفر");
 				attachments.ShareGameOver.SetActive(false);
 			}
-			attachments.gameover_MoneyText.text = Fa.faConvert("قرون") + " " + num + " " + Fa.faConvert("مایه");
+			attachments.gameover_MoneyText.text = Fa.faConvert("قرون") + " " + coins + " " + Fa.faConvert("مایه");
 			attachments.gameover_CoinText.text = Fa.faConvert("قرون میدم زنده بشم") + " " + gameManager.payFee;
 			attachments.SpecialDeck.SetActive(false);
 			fighter.animator.SetTrigger("die");
 			Sound.Play(SoundsKinds.EnemyDie);
 			attachments.GameOverTable.SetActive(true);
-			if ((bool)gameManager.soomla)
+			if (gameManager.soomla)
 			{
 				if (PlayerPrefs.GetInt("movie_temp") < 1)
 				{
@@ -2571,11 +2537,11 @@ public class Fighter : MonoBehaviour
 			attachments.coin.transform.position = point;
 			if (!gameManager.isDetectiveMode)
 			{
-				int num = 2;
-				attachments.coin.Pool(num);
-				int num2 = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-				num2 += num;
-				PlayerPrefs.SetString("HS_Coins", string.Empty + num2);
+				int coins = 2;
+				attachments.coin.Pool(coins);
+				int balance = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+				balance += coins;
+				PlayerPrefs.SetString("HS_Coins", string.Empty + balance);
 			}
 			Sound.Play(SoundsKinds.EnemyDie);
 			ResetEnemyTriggers();
@@ -2589,11 +2555,11 @@ public class Fighter : MonoBehaviour
 			if (isSpecial)
 			{
 				specialNefleh++;
-				int num3 = 3;
-				attachments.coin.Pool(num3);
-				int num4 = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-				num4 += num3;
-				PlayerPrefs.SetString("HS_Coins", string.Empty + num4);
+				int coins = 3;
+				attachments.coin.Pool(coins);
+				int balance = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+				balance += coins;
+				PlayerPrefs.SetString("HS_Coins", string.Empty + balance);
 				attachments.alertSpecialNefleh.SetTrigger("show");
 			}
 		}
@@ -2605,8 +2571,7 @@ public class Fighter : MonoBehaviour
 
 	private void HeroDamageSound()
 	{
-		int num = Random.Range(6, 9);
-		Sound.Play((SoundsKinds)num);
+		Sound.Play((SoundsKinds)Random.Range(6, 9));
 	}
 
 	public void RestartGame()
@@ -2628,16 +2593,16 @@ public class Fighter : MonoBehaviour
 
 	private void SetHighScore()
 	{
-		int num = int.Parse(PlayerPrefs.GetString("HighScore"));
-		int num2 = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-		int num3 = num2 + enemyCounts * 10;
-		if (num3 > num)
+		int highScore = int.Parse(PlayerPrefs.GetString("HighScore"));
+		int coins = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+		int score = coins + enemyCounts * 10;
+		if (score > highScore)
 		{
-			PlayerPrefs.SetString("HighScore", string.Empty + num3);
+			PlayerPrefs.SetString("HighScore", string.Empty + score);
 			PlayerPrefs.SetString("HS_EnemyCounts", string.Empty + enemyCounts);
-			PlayerPrefs.SetString("HS_Coins", string.Empty + num2);
+			PlayerPrefs.SetString("HS_Coins", string.Empty + coins);
 		}
-		Debug.Log("HighScore = " + num + "   & game score = " + num3);
+		Debug.Log("HighScore = " + highScore + "   & game score = " + score);
 	}
 
 	public void LoadHighScores()
@@ -2676,13 +2641,13 @@ public class Fighter : MonoBehaviour
 	private void EnemyReaction()
 	{
 		CancelInvoke("EnemyReaction");
-		int num = 0;
+		int direction = 0;
 		if (enemyBeatedDirection == Direction.Down)
 		{
-			num = 1;
+			direction = 1;
 		}
-		enemyDirectionTarget = num;
-		enemyDirectionState = (Direction)num;
+		enemyDirectionTarget = direction;
+		enemyDirectionState = (Direction)direction;
 	}
 
 	public static void ExitSpecials()
@@ -2705,13 +2670,13 @@ public class Fighter : MonoBehaviour
 			enemy.block_Effect.Play();
 			return;
 		}
-		float num = (int)dir;
+		float damageDir = (int)dir;
 		if (isSpecial)
 		{
-			num = 2f;
+			damageDir = 2f;
 		}
-		string @string = PlayerPrefs.GetString("SuperPower");
-		if (@string == MedalManager.SupePowerName(2))
+		string superPower = PlayerPrefs.GetString("SuperPower");
+		if (superPower == MedalManager.SupePowerName(2))
 		{
 			enemy.life -= 2;
 		}
@@ -2727,7 +2692,7 @@ public class Fighter : MonoBehaviour
 		if (isSpecial)
 		{
 			enemy.life -= 2;
-			if (@string == MedalManager.SupePowerName(3))
+			if (superPower == MedalManager.SupePowerName(3))
 			{
 				enemy.life -= 2;
 			}
@@ -2749,7 +2714,7 @@ public class Fighter : MonoBehaviour
 		DoEnemyDamage(point);
 		if (enemy.life > 0 && !disableDamageAnimation)
 		{
-			enemy.animator.SetFloat("damageDir", num);
+			enemy.animator.SetFloat("damageDir", damageDir);
 			enemy.animator.SetTrigger("damage");
 			enemyBeatedDirection = dir;
 			if (zayeTimer < 1)
@@ -2770,27 +2735,25 @@ public class Fighter : MonoBehaviour
 
 	private void EnemyLifeBarDamage()
 	{
-		int num = 10 - enemy.life;
-		Image[] enemy_lifeBar_Star_effects = attachments.enemy_lifeBar_Star_effects;
-		foreach (Image image in enemy_lifeBar_Star_effects)
+		int lifeLost = 10 - enemy.life;
+		foreach (Image image in attachments.enemy_lifeBar_Star_effects)
 		{
-			image.color = attachments.lifeBar_color[num];
+			image.color = attachments.lifeBar_color[lifeLost];
 		}
-		float life = (float)enemy.life / 10f;
+		float life = enemy.life / 10f;
 		enemy.life_Bar.SetTrigger("damage");
 		enemy.life_Bar.SetFloat("life", life);
 	}
 
 	private void FighterLifeBarDamage()
 	{
-		int num = Mathf.Min(fighter.life, 10);
-		int num2 = 10 - num;
-		Image[] lifeBar_Star_effects = attachments.lifeBar_Star_effects;
-		foreach (Image image in lifeBar_Star_effects)
+		int lifeLeft = Mathf.Min(fighter.life, 10);
+		int lifeLost = 10 - lifeLeft;
+		foreach (Image image in attachments.lifeBar_Star_effects)
 		{
-			image.color = attachments.lifeBar_color[num2];
+			image.color = attachments.lifeBar_color[lifeLost];
 		}
-		float life = (float)num / 10f;
+		float life = lifeLeft / 10f;
 		fighter.life_Bar.SetTrigger("damage");
 		fighter.life_Bar.SetFloat("life", life);
 	}
