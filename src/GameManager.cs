@@ -68,8 +68,7 @@ void Start(){
 
 
 	payFee = 70;
-	float f = payFee;
-	PlayerPrefs.SetFloat("payFee",f);
+	PlayerPrefs.SetFloat("payFee",payFee);
 	try{
 		soomla = GameObject.FindWithTag("Soomla").GetComponent<Soomla.Store.Example.InAppPurchace>();
 	}catch{}
@@ -126,21 +125,21 @@ void Start(){
 	
 
 	public void  AddScore(int count){
-		int c = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-		scoreBoard.text= string.Empty + c;
+		int coins = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+		scoreBoard.text= string.Empty + coins;
 		if(scoreBoardFinal)
 			scoreBoardFinal.text = scoreBoard.text;
 	}
 	
 	public void  PayScore(){
-	int c = int.Parse(PlayerPrefs.GetString("HS_Coins")) - payFee;
-	PlayerPrefs.SetString("HS_Coins",string.Empty + c);
+	int coins = int.Parse(PlayerPrefs.GetString("HS_Coins")) - payFee;
+	PlayerPrefs.SetString("HS_Coins",string.Empty + coins);
 	ShowScore();
 	}
 	
 	public void ShowScore(){
-	int c = int.Parse(PlayerPrefs.GetString("HS_Coins"));
-	scoreBoard.text= string.Empty + c;
+	int coins = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+	scoreBoard.text= string.Empty + coins;
 	}
 	
 
@@ -273,16 +272,16 @@ public void Buy_MOVIE_PACK(){
 
 		fighter.HideFighters();
 
-		int l=0;
+		int stars=0;
 		int currentLevel = PlayerPrefs.GetInt("level")+1;
 		string starStringKey = "LevelStar" + PlayerPrefs.GetInt("SelectedLevel");
 		if(isDetectiveMode){
 			currentLevel = PlayerPrefs.GetInt("policiLevel")+1;
 			starStringKey = "LevelPoliciStar" + PlayerPrefs.GetInt("DetectiveSelectedLevel");
-			l = fighter.GetDetectiveStars();
+			stars = fighter.GetDetectiveStars();
 
 			for(int a=0;a<3;a++)
-				DetectiveStars[a].SetActive(l>a);
+				DetectiveStars[a].SetActive(stars>a);
 
 			}
 
@@ -294,11 +293,11 @@ public void Buy_MOVIE_PACK(){
 		fighter.ui_assets.questDoneMessage.text = StoryManager.ChangeMagNews(questKind,count);
 		fighter.ui_assets.screenShotSuccess.text= currentLevel + string.Empty + "مرحله ".faConvert();
 
-		l=1;
+		stars=1;
 		if(critics_specialNefleh)
-			l++;
+			stars++;
 		if(critics_Full_Life)
-			l++;
+			stars++;
 
 		critics_Object_specialNefleh.SetActive(critics_specialNefleh);
 		critics_Object_fullLife.SetActive(critics_Full_Life);
@@ -311,8 +310,8 @@ public void Buy_MOVIE_PACK(){
 		//set stars
 		int starPref = PlayerPrefs.GetInt(starStringKey);
 
-		if(l > starPref && gameMode != GameMode.Endless)
-			PlayerPrefs.SetInt(starStringKey,l);
+		if(stars > starPref && gameMode != GameMode.Endless)
+			PlayerPrefs.SetInt(starStringKey,stars);
 
 
 		Specials.SetActive(false);
@@ -322,9 +321,9 @@ public void Buy_MOVIE_PACK(){
 	fighter.CancelInvoke();
 
 	levelIsComplete = true;
-		int c = int.Parse(PlayerPrefs.GetString("HS_Coins"));
+		int coins = int.Parse(PlayerPrefs.GetString("HS_Coins"));
 	if(soomla && !isDetectiveMode)
-		soomla.GiveItem("coin",c);
+		soomla.GiveItem("coin",coins);
 //level up
 	if(gameMode == GameMode.LootiWarLastLevel){
 		PlayerPrefs.SetInt("level",PlayerPrefs.GetInt("level")+1);

@@ -79,25 +79,24 @@ public class MapItem : MonoBehaviour {
         if (!Played && !isCurrentLevel) {
             return;
         }
-        int levelCounter = myId;
         switch (kind) {
             case GameKind.LootiWar:
                 if (isCurrentLevel)
                     PlayerPrefs.SetString("GameMode", "LootiwarLastLevel");
                 else
                     PlayerPrefs.SetString("GameMode", "LootiwarReplay");
-                PlayerPrefs.SetInt("SelectedLevel", levelCounter);
+                PlayerPrefs.SetInt("SelectedLevel", myId);
                 break;
             case GameKind.Polici:
                 if (isCurrentLevel)
                     PlayerPrefs.SetString("GameMode", "DetectiveLastLevel");
                 else
                     PlayerPrefs.SetString("GameMode", "DetectiveReplay");
-                PlayerPrefs.SetInt("DetectiveSelectedLevel", levelCounter);
+                PlayerPrefs.SetInt("DetectiveSelectedLevel", myId);
                 break;
         }
         // StoryManager takes a zero-based index, one below the level id.
-        int storyId = levelCounter - 1;
+        int storyId = myId - 1;
         storyManager.SetSelectedLevel(storyId);
         lastMap.SetActive(false);
         switch (kind) {

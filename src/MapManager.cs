@@ -182,7 +182,7 @@ public class MapManager : MonoBehaviour {
     /// <summary>
     /// Reached by name through Invoke from ShowMaps as well as directly.
     /// </summary>
-    void OpenMapMage() {
+    void OpenMapPage() {
         click.Play();
         subPage = true;
         mainPanel.SetActive(false);
@@ -209,11 +209,11 @@ public class MapManager : MonoBehaviour {
             return;
         OnetimeOpenPage = true;
         if (isNewMap[0]) {
-            Invoke("OpenMapMage", 2);
+            Invoke("OpenMapPage", 2);
             tickets[0].SetTrigger("show");
         }
         else {
-            OpenMapMage();
+            OpenMapPage();
         }
         currentPage = 0;
         MapNextPage(0);
@@ -238,19 +238,19 @@ public class MapManager : MonoBehaviour {
         PlayerPrefs.SetString("EnableExplore", "false");
         switch (level) {
             case "Story":
-                int a = PlayerPrefs.GetInt("level");
-                int b = PlayerPrefs.GetInt("playedLevel");
-                int c = PlayerPrefs.GetInt("SelectedLevel");
-                bool d;
-                bool e;
-                bool f = true;
+                int savedLevel = PlayerPrefs.GetInt("level");
+                int playedLevel = PlayerPrefs.GetInt("playedLevel");
+                int selectedLevel = PlayerPrefs.GetInt("SelectedLevel");
+                bool notPlayedYet;
+                bool isCurrentLevel;
+                bool skipStory = true;
                 // to load chapter intro, we need little bit extra job
                 // to load in Unlockmap we dont need this requirments
-                d = ((a + 1) != c) || (a != b);
-                e = (a + 1) == c;
-                if (e && d)
-                    f = false;
-                if (f)
+                notPlayedYet = ((savedLevel + 1) != selectedLevel) || (savedLevel != playedLevel);
+                isCurrentLevel = (savedLevel + 1) == selectedLevel;
+                if (isCurrentLevel && notPlayedYet)
+                    skipStory = false;
+                if (skipStory)
                     PlayerPrefs.SetString("targetLevel", "Game");
                 else
                     PlayerPrefs.SetString("targetLevel", "Story");

@@ -214,33 +214,33 @@ public class UpgradeManager : MonoBehaviour
 		PlayerPrefs.SetInt ("fighter_life_upgrade", lifeCount);
 		life.text = "" + lifeCount;
 
-		int count1 = PlayerPrefs.GetInt ("upgrade_chack_temp");
-		int count2 = PlayerPrefs.GetInt ("upgrade_pekhe_temp");
-		int count3 = PlayerPrefs.GetInt ("upgrade_zaye_temp");
-		int count4 = PlayerPrefs.GetInt ("upgrade_arbade_temp");
+		int chackCount = PlayerPrefs.GetInt ("upgrade_chack_temp");
+		int pekheCount = PlayerPrefs.GetInt ("upgrade_pekhe_temp");
+		int zayeCount = PlayerPrefs.GetInt ("upgrade_zaye_temp");
+		int arbadehCount = PlayerPrefs.GetInt ("upgrade_arbade_temp");
 
 		// Bar scale runs from 0 to 1 over the 2500 cap: 1250 gives 0.5.
-		float barVal1 = count1 / 2500f;
-		float barVal2 = count2 / 2500f;
-		float barVal3 = count3 / 2500f;
-		float barVal4 = count4 / 2500f;
+		float chakBarValue = chackCount / 2500f;
+		float pekheBarValue = pekheCount / 2500f;
+		float zayeBarValue = zayeCount / 2500f;
+		float arbadehBarValue = arbadehCount / 2500f;
 
-		arbadehBar.localScale = new Vector3 (barVal4, 1, 1);
-		zayeBar.localScale = new Vector3 (barVal3	, 1, 1);
-		pekheBar.localScale = new Vector3 (barVal2	, 1, 1);
-		chakBar.localScale = new Vector3 (barVal1	, 1, 1);
+		arbadehBar.localScale = new Vector3 (arbadehBarValue, 1, 1);
+		zayeBar.localScale = new Vector3 (zayeBarValue	, 1, 1);
+		pekheBar.localScale = new Vector3 (pekheBarValue	, 1, 1);
+		chakBar.localScale = new Vector3 (chakBarValue	, 1, 1);
 
 		// One level per third of the cap: 1700 gives floor(2.04) = 2, and 2500 gives 3.
-		int count_chak = Mathf.FloorToInt (count1 / 833.3333f);
-		int level_pekhe = Mathf.FloorToInt (count2 / 833.3333f);
-		int level_arbadeh = Mathf.FloorToInt (count4 / 833.3333f);
-		int level_zaye = Mathf.FloorToInt (count3 / 833.3333f);
+		int level_chak = Mathf.FloorToInt (chackCount / 833.3333f);
+		int level_pekhe = Mathf.FloorToInt (pekheCount / 833.3333f);
+		int level_arbadeh = Mathf.FloorToInt (arbadehCount / 833.3333f);
+		int level_zaye = Mathf.FloorToInt (zayeCount / 833.3333f);
 
 		// Chak and pekhe use four lights and zaye and arbadeh use five, so the arrays need at
 		// least that many entries; a level of 2 leaves lights 0 to 1 of a four-light row on.
 		for (int i = 0; i < 5; i++) {
 			if(i < 4){
-				chack_lights [i].SetActive (i < 4 - count_chak);
+				chack_lights [i].SetActive (i < 4 - level_chak);
 				pekhe_lights [i].SetActive (i < 4 - level_pekhe);
 			}
 
@@ -248,9 +248,9 @@ public class UpgradeManager : MonoBehaviour
 			arbadeh_lights [i].SetActive (i < 5 - level_arbadeh);
 		}
 
-		count_chack.text = "" + count1;
-		count_pekhe.text = "" + count2;
-		count_zaye.text = "" + count3;
-		count_arbadeh.text = "" + count4;
+		count_chack.text = "" + chackCount;
+		count_pekhe.text = "" + pekheCount;
+		count_zaye.text = "" + zayeCount;
+		count_arbadeh.text = "" + arbadehCount;
 	}
 }
