@@ -100,7 +100,6 @@ public class AdsManager : MonoBehaviour {
 	{
 		bar.localScale = new Vector3(1f, 1, 1);
 		PlayerPrefs.SetInt("FirstTimeAds", 0);
-		string MainMenu = "MainMenu";
-        Application.LoadLevel(MainMenu);
+        Application.LoadLevel("MainMenu");
 	}
 }

@@ -1812,7 +1812,7 @@ public class Fighter : MonoBehaviour
 			s_pekhe_count += 1f;
 			specials.Pekhe = 0;
 			enemy.life -= 4;
-			if (superPower == MedalManager.SupePowerName(1))
+			if (superPower == MedalManager.SuperPowerName(1))
 			{
 				enemy.life -= 2;
 			}
@@ -2445,7 +2445,7 @@ public class Fighter : MonoBehaviour
 		Invoke("HeroDamageSound", 0.3f);
 		ResetAllSpecials();
 		int damage = 3;
-		if (PlayerPrefs.GetString("SuperPower") == MedalManager.SupePowerName(0))
+		if (PlayerPrefs.GetString("SuperPower") == MedalManager.SuperPowerName(0))
 		{
 			damage = 2;
 		}
@@ -2676,7 +2676,7 @@ public class Fighter : MonoBehaviour
 			damageDir = 2f;
 		}
 		string superPower = PlayerPrefs.GetString("SuperPower");
-		if (superPower == MedalManager.SupePowerName(2))
+		if (superPower == MedalManager.SuperPowerName(2))
 		{
 			enemy.life -= 2;
 		}
@@ -2692,7 +2692,7 @@ public class Fighter : MonoBehaviour
 		if (isSpecial)
 		{
 			enemy.life -= 2;
-			if (superPower == MedalManager.SupePowerName(3))
+			if (superPower == MedalManager.SuperPowerName(3))
 			{
 				enemy.life -= 2;
 			}

@@ -13,7 +13,6 @@ public class FrameRate : MonoBehaviour {
         deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
         float msec = deltaTime * 1000.0f;
         float fps = 1.0f / deltaTime;
-        string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
-        fpsText.text  = text;
+        fpsText.text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
     }
 }

@@ -54,7 +54,7 @@ public class MedalManager : MonoBehaviour
         Debug.Log(chances[1]);
     }
 
-    public static string SupePowerName(int superP)
+    public static string SuperPowerName(int superP)
     {
         var selected = string.Empty;
         switch (superP)
@@ -83,7 +83,7 @@ public class MedalManager : MonoBehaviour
         swish.Play();
         selected = chances[gift];
         Debug.Log(selected);
-        PlayerPrefs.SetString("SuperPower",SupePowerName(selected));
+        PlayerPrefs.SetString("SuperPower",SuperPowerName(selected));
         PlayerPrefs.SetString("SuperPower_Selected", "Yes");
         Names[selected].SetActive(true);
         MedalImages[selected].SetActive(true);

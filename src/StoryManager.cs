@@ -901,14 +901,14 @@ break;
         sequence = level;
 
         PlayerPrefs.SetFloat("questKind", (float)story[sequence].gameQuest1);
-        PlayerPrefs.SetFloat("questCount", (float)story[sequence].gameQuest1_Count);
+        PlayerPrefs.SetFloat("questCount", story[sequence].gameQuest1_Count);
 
     }
 
     public void LoadLevel()
     {
         PlayerPrefs.SetFloat("questKind", (float)story[sequence].gameQuest1);
-        PlayerPrefs.SetFloat("questCount", (float)story[sequence].gameQuest1_Count);
+        PlayerPrefs.SetFloat("questCount", story[sequence].gameQuest1_Count);
 
         PlayerPrefs.SetInt("playedLevel", PlayerPrefs.GetInt("level"));
 
