@@ -1,5 +1,5 @@
 /*
- * The Game scene (jobs 15 to 17): the start, fighting by pointer, animation states and hand
+ * The Game scene: the start, fighting by pointer, animation states and hand
  * contacts, the enemy's moves, and the specials.
  */
 using UnityEngine;

@@ -1,5 +1,5 @@
 /*
- * The GunGame scene (jobs 23 to 27): the detective level's start, exploring, the gun fight, the
+ * The GunGame scene: the detective level's start, exploring, the gun fight, the
  * open world's stages and the social prompt.
  */
 using System.Linq;

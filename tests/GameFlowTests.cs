@@ -1,5 +1,5 @@
 /*
- * The Game scene (jobs 18 to 22): quests and the win, game over and reborn, pause and leaving,
+ * The Game scene: quests and the win, game over and reborn, pause and leaving,
  * coins, and sharing a screenshot.
  */
 using System.IO;

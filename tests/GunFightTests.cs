@@ -1,5 +1,5 @@
 /*
- * The GunGame scene (jobs 24 to 27): the gun fight at a set piece, the way through a level to its
+ * The GunGame scene: the gun fight at a set piece, the way through a level to its
  * end, the open world's stages and the social prompt.
  */
 using System.Linq;

@@ -1,5 +1,5 @@
 /*
- * The main menu (jobs 5 to 8): first run and setup, the sound toggle, play, exit, links and the
+ * The main menu: first run and setup, the sound toggle, play, exit, links and the
  * editor and store keys.
  */
 using Soomla.Store.Example;

@@ -1,5 +1,5 @@
 /*
- * The map (jobs 10 to 12): the screen from progress, the pages, the level buttons with their
+ * The map: the screen from progress, the pages, the level buttons with their
  * refusals, and the destinations.
  */
 using System.Collections;

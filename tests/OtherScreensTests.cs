@@ -1,5 +1,5 @@
 /*
- * The other screens and small parts (jobs 28 to 30 and 33): the upgrade shop, the medal, the
+ * The other screens and small parts: the upgrade shop, the medal, the
  * tutorial, FrameRate, the cursor, DoNotDestroy, the sound players and the elevator's arrows.
  */
 using System.Linq;

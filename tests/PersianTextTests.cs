@@ -1,6 +1,5 @@
 /*
- * Fa.faConvert's shaping and display order (job 32), and the attitude message that is built with it
- * (job 31).
+ * Fa.faConvert's shaping and display order, and the attitude message that is built with it.
  */
 using System.Collections;
 using UnityEngine;

@@ -1,5 +1,5 @@
 /*
- * The start: booting through Splash into MainMenu (job 1) and the Loading scene's loader (job 9).
+ * The start: booting through Splash into MainMenu and the Loading scene's loader.
  */
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,5 @@
 /*
- * The billing store and the ads (jobs 2 to 4): InAppPurchace's sync into PlayerPrefs, the unpaid
+ * The billing store and the ads: InAppPurchace's sync into PlayerPrefs, the unpaid
  * purchases and a paid one raised by the test, and the ads stand-in's "not connected, no ad".
  */
 using Soomla.Store;

@@ -1,5 +1,5 @@
 /*
- * The story (jobs 13 and 14): the page flow of each telling kind, the answers' effects, the way
+ * The story: the page flow of each telling kind, the answers' effects, the way
  * on to the game, and the story tools.
  */
 using System.Collections;
