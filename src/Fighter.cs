@@ -317,9 +317,9 @@ public class Fighter : MonoBehaviour
 		specialNefleh = 0;
 		int stars = 0;
 		int levels = PlayerPrefs.GetInt("level") + 1;
-		for (int j = 0; j < levels; j++)
+		for (int i = 0; i < levels; i++)
 		{
-			string key = "LevelStar" + j;
+			string key = "LevelStar" + i;
 			stars += PlayerPrefs.GetInt(key);
 		}
 		int lifeUpgrade = 100 + Mathf.FloorToInt(stars / 3f);
@@ -376,15 +376,15 @@ public class Fighter : MonoBehaviour
 			ShowDetails();
 			GameObject[] elevators = GameObject.FindGameObjectsWithTag("Elevator");
 			exploreSetting.elevators = new Elevator[elevators.Length];
-			for (int k = 0; k < elevators.Length; k++)
+			for (int i = 0; i < elevators.Length; i++)
 			{
-				exploreSetting.elevators[k] = elevators[k].GetComponent<Elevator>();
+				exploreSetting.elevators[i] = elevators[i].GetComponent<Elevator>();
 			}
 			GameObject[] keySpots = GameObject.FindGameObjectsWithTag("KeySpot");
 			exploreSetting.keySpots = new Vector3[keySpots.Length];
-			for (int l = 0; l < keySpots.Length; l++)
+			for (int i = 0; i < keySpots.Length; i++)
 			{
-				exploreSetting.keySpots[l] = keySpots[l].transform.position;
+				exploreSetting.keySpots[i] = keySpots[i].transform.position;
 			}
 			keyItem.transform.position = keySpots[Random.Range(0, keySpots.Length)].transform.position;
 			if (selectedLevel > 10)
@@ -395,14 +395,14 @@ public class Fighter : MonoBehaviour
 			GameObject[] evidenceSpots2 = GameObject.FindGameObjectsWithTag("EvidenceSpot2");
 			GameObject[] evidenceSpots3 = GameObject.FindGameObjectsWithTag("EvidenceSpot3");
 			exploreSetting.evidenceSpots1 = new Vector3[evidenceSpots1.Length];
-			for (int m = 0; m < evidenceSpots1.Length; m++)
+			for (int i = 0; i < evidenceSpots1.Length; i++)
 			{
-				exploreSetting.evidenceSpots1[m] = evidenceSpots1[m].transform.position;
+				exploreSetting.evidenceSpots1[i] = evidenceSpots1[i].transform.position;
 			}
 			exploreSetting.evidenceSpots2 = new Vector3[evidenceSpots2.Length];
-			for (int n = 0; n < evidenceSpots2.Length; n++)
+			for (int i = 0; i < evidenceSpots2.Length; i++)
 			{
-				exploreSetting.evidenceSpots2[n] = evidenceSpots2[n].transform.position;
+				exploreSetting.evidenceSpots2[i] = evidenceSpots2[i].transform.position;
 			}
 			exploreSetting.evidenceSpots3 = new Vector3[evidenceSpots3.Length];
 			for (int i = 0; i < evidenceSpots3.Length; i++)
@@ -848,17 +848,17 @@ public class Fighter : MonoBehaviour
 			isReversDirection = true;
 			break;
 		}
-		for (int j = 0; j < attachments.setPieces.Length; j++)
+		for (int i = 0; i < attachments.setPieces.Length; i++)
 		{
-			if (Vector3.Distance(transform.position, attachments.setPieces[j].transform.position) < 0.5f && !attachments.setPieces[j].isDone)
+			if (Vector3.Distance(transform.position, attachments.setPieces[i].transform.position) < 0.5f && !attachments.setPieces[i].isDone)
 			{
-				currentSetPieceTrigger = attachments.setPieces[j];
+				currentSetPieceTrigger = attachments.setPieces[i];
 				GoGunFight();
-				attachments.setPieces[j].SetGunFight();
+				attachments.setPieces[i].SetGunFight();
 			}
-			if (Vector3.Distance(transform.position, attachments.setPieces[j].transform.position) < 7f && !attachments.setPieces[j].isDone)
+			if (Vector3.Distance(transform.position, attachments.setPieces[i].transform.position) < 7f && !attachments.setPieces[i].isDone)
 			{
-				attachments.setPieces[j].UpdateNpcs(transform.position);
+				attachments.setPieces[i].UpdateNpcs(transform.position);
 			}
 		}
 		int stairRange = 3;
@@ -1307,13 +1307,13 @@ public class Fighter : MonoBehaviour
 			uiSets.specials.SetActive(false);
 			uiSets.horizontalCenterArrows.SetActive(false);
 			uiSets.exploreUi.SetActive(true);
-			for (int j = 0; j < gameStars; j++)
+			for (int i = 0; i < gameStars; i++)
 			{
-				uiSets.starsUi[j].SetBool("show", true);
+				uiSets.starsUi[i].SetBool("show", true);
 			}
-			for (int k = 0; k < gameKey; k++)
+			for (int i = 0; i < gameKey; i++)
 			{
-				uiSets.keysUi[k].SetBool("show", true);
+				uiSets.keysUi[i].SetBool("show", true);
 			}
 			exploreSetting.wallDetector.enabled = true;
 			break;
@@ -1390,24 +1390,24 @@ public class Fighter : MonoBehaviour
 		EnemyLifeBarDamage();
 		Invoke("ChangeState", 2f);
 		int look = Random.Range(0, enemy.mustash.Length + 1);
-		for (int j = 0; j < enemy.mustash.Length; j++)
+		for (int i = 0; i < enemy.mustash.Length; i++)
 		{
-			enemy.mustash[j].SetActive(j == look);
+			enemy.mustash[i].SetActive(i == look);
 		}
 		look = Random.Range(0, enemy.head.Length);
-		for (int k = 0; k < enemy.head.Length; k++)
+		for (int i = 0; i < enemy.head.Length; i++)
 		{
-			enemy.head[k].SetActive(k == look);
+			enemy.head[i].SetActive(i == look);
 		}
 		look = Random.Range(0, enemy.hair.Length + 1);
-		for (int l = 0; l < enemy.hair.Length; l++)
+		for (int i = 0; i < enemy.hair.Length; i++)
 		{
-			enemy.hair[l].SetActive(l == look);
+			enemy.hair[i].SetActive(i == look);
 		}
 		look = Random.Range(0, enemy.hat.Length + 1);
-		for (int m = 0; m < enemy.hat.Length; m++)
+		for (int i = 0; i < enemy.hat.Length; i++)
 		{
-			enemy.hat[m].SetActive(m == look);
+			enemy.hat[i].SetActive(i == look);
 		}
 	}
 
@@ -2375,17 +2375,17 @@ public class Fighter : MonoBehaviour
 		{
 			attachments.SpecialLights_Chack[i].SetActive(specials.Chak > i);
 		}
-		for (int j = 0; j < attachments.SpecialLights_Pekhe.Length; j++)
+		for (int i = 0; i < attachments.SpecialLights_Pekhe.Length; i++)
 		{
-			attachments.SpecialLights_Pekhe[j].SetActive(specials.Pekhe > j);
+			attachments.SpecialLights_Pekhe[i].SetActive(specials.Pekhe > i);
 		}
-		for (int k = 0; k < attachments.SpecialLights_Zaye.Length; k++)
+		for (int i = 0; i < attachments.SpecialLights_Zaye.Length; i++)
 		{
-			attachments.SpecialLights_Zaye[k].SetActive(specials.Zaye > k);
+			attachments.SpecialLights_Zaye[i].SetActive(specials.Zaye > i);
 		}
-		for (int l = 0; l < attachments.SpecialLights_Arbade.Length; l++)
+		for (int i = 0; i < attachments.SpecialLights_Arbade.Length; i++)
 		{
-			attachments.SpecialLights_Arbade[l].SetActive(specials.Arbade > l);
+			attachments.SpecialLights_Arbade[i].SetActive(specials.Arbade > i);
 		}
 		if (PlayerPrefs.GetString("GameMode") == "Detective")
 		{
@@ -2395,15 +2395,15 @@ public class Fighter : MonoBehaviour
 		int levelPekhe = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_pekhe_temp") / 833.3333f);
 		int levelArbade = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_arbade_temp") / 833.3333f);
 		int levelZaye = Mathf.FloorToInt(PlayerPrefs.GetInt("upgrade_zaye_temp") / 833.3333f);
-		for (int m = 0; m < 5; m++)
+		for (int i = 0; i < 5; i++)
 		{
-			if (m < 4)
+			if (i < 4)
 			{
-				attachments.SpecialLights_Chack_P[m].SetActive(m < 4 - levelChack);
-				attachments.SpecialLights_Pekhe_P[m].SetActive(m < 4 - levelPekhe);
+				attachments.SpecialLights_Chack_P[i].SetActive(i < 4 - levelChack);
+				attachments.SpecialLights_Pekhe_P[i].SetActive(i < 4 - levelPekhe);
 			}
-			attachments.SpecialLights_Zaye_P[m].SetActive(m < 5 - levelZaye);
-			attachments.SpecialLights_Arbade_P[m].SetActive(m < 5 - levelArbade);
+			attachments.SpecialLights_Zaye_P[i].SetActive(i < 5 - levelZaye);
+			attachments.SpecialLights_Arbade_P[i].SetActive(i < 5 - levelArbade);
 		}
 	}
 
