@@ -474,7 +474,7 @@ public class Fighter : MonoBehaviour
 	{
 		if (spawnStages)
 		{
-			Object.Instantiate(stages[stage - 1], Vector3.zero, Quaternion.identity);
+			Instantiate(stages[stage - 1], Vector3.zero, Quaternion.identity);
 		}
 	}
 
@@ -1064,7 +1064,7 @@ public class Fighter : MonoBehaviour
 		Sound.Play(SoundsKinds.Evidence);
 		if (keyItem)
 		{
-			Object.Destroy(keyItem);
+			Destroy(keyItem);
 		}
 		oneTimePick = false;
 		gameKey++;
@@ -1079,7 +1079,7 @@ public class Fighter : MonoBehaviour
 		Sound.Play(SoundsKinds.Evidence);
 		if (currentEvidence)
 		{
-			Object.Destroy(currentEvidence);
+			Destroy(currentEvidence);
 		}
 		oneTimePick = false;
 		gameStars++;
@@ -1215,11 +1215,11 @@ public class Fighter : MonoBehaviour
 		Debug.Log("Explode " + pos);
 		if (currentSetPieceTrigger)
 		{
-			foreach (EnemyAi current in currentSetPieceTrigger.enemyMembers)
+			foreach (EnemyAi enemyMember in currentSetPieceTrigger.enemyMembers)
 			{
-				if (current)
+				if (enemyMember)
 				{
-					current.RangedDamage(pos);
+					enemyMember.RangedDamage(pos);
 				}
 			}
 		}

@@ -92,7 +92,7 @@ public class SetPieceTtrigger : MonoBehaviour
 
 							// An enabled spriteLampAi keeps the enemy walking; once it is disabled
 							// the speed eases down to zero.
-							if ((enemyMembers [i].spriteLampAi).enabled) {
+							if (enemyMembers [i].spriteLampAi.enabled) {
 									targetSpeed = enemyWalkingSpeed;
 
 							} else {
@@ -145,7 +145,7 @@ public class SetPieceTtrigger : MonoBehaviour
 							}
 								
 
-					if ((enemyMembers [i].spriteLampAi).enabled) {
+					if (enemyMembers [i].spriteLampAi.enabled) {
 						
 						
 						enemyMembers [i].animator.SetBool ("Shoot", false);
