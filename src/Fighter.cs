@@ -2571,7 +2571,7 @@ public class Fighter : MonoBehaviour
 
 	private void HeroDamageSound()
 	{
-		Sound.Play((SoundsKinds)Random.Range(6, 9));
+		Sound.Play((SoundsKinds)Random.Range((int)SoundsKinds.Hero_01, (int)SoundsKinds.Hero_03 + 1));
 	}
 
 	public void RestartGame()
